@@ -1,0 +1,6 @@
+public class Bonjour
+{
+	public static void showalert()
+	{
+	}
+}

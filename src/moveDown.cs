@@ -1,0 +1,66 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves a piece to _end over _time seconds like MoveToScr, but calls no manager when it arrives.
+/// </summary>
+public class moveDown : MonoBehaviour {
+public float _time = 1.0f;
+public GameObject _clientObject;
+public Vector2 _end;
+public FriutManager _manager;
+private Vector2 mvStart;		
+private float mfCompletion = 0.0f;
+private float mfRate = 0.0f;
+private bool mbBegin = false;
+
+	void Start () {
+		if (_clientObject == null)
+        {
+           _clientObject = gameObject;
+        }
+		mvStart = new Vector2(gameObject.transform.position.x , gameObject.transform.position.y);
+		 mfRate = 1.0f / _time;
+	}
+	
+	void Update () {
+	 if(mbBegin)
+	 {
+	   MoveObject();
+	 }	
+	}
+	
+	public void beginMove()
+	{
+		 if (_clientObject == null)
+        {
+           _clientObject = gameObject;
+        }
+		mvStart = new Vector2(gameObject.transform.position.x , gameObject.transform.position.y);
+		 mfRate = 1.0f / _time;
+		 mbBegin = true;
+	}
+	
+	private void MoveObject()
+	{     
+            // Completion grows by deltaTime / _time per frame, so with _time 1 it takes about one
+            // second.
+            mfCompletion += Time.deltaTime * mfRate;       
+            Vector2 newPos  = Vector2.Lerp(mvStart, _end, mfCompletion);
+            Vector3 newPo = new Vector3(newPos.x,newPos.y,_clientObject.transform.position.z);
+	
+			// The position is not written while start and end are equal.
+			if(mvStart!=_end){
+				_clientObject.transform.position = newPo;
+			} 
+            if (mfCompletion >= 1.0f)
+            {  	    
+		              // Lerp clamps at 1, so the piece ends exactly on _end with its z unchanged.
+		              Vector2 newPos1  = Vector2.Lerp(mvStart, _end, mfCompletion);
+		              Vector3 newPos2 = new Vector3(newPos1.x,newPos1.y,_clientObject.transform.position.z);
+		              _clientObject.transform.position = newPos2;
+		              mbBegin=false;
+		              mfCompletion=0;
+		              mfRate=0;               
+         }
+	}
+}
