@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A GUIItem that shows a pressed texture while held and can be disabled. With _CallBack set, a
+/// A GUIItem that can be disabled and shows _texNormalState when released. With _CallBack set, a
 /// click calls it instead of reporting to the screen.
 /// </summary>
 public class GUIItemButton : GUIItem
@@ -10,7 +10,6 @@ public class GUIItemButton : GUIItem
 	public clickCallBack _CallBack;
 
 	public Texture2D _texNormalState;
-	public Texture2D _texPressedState;
 
 	private bool mbDisabled;
 
@@ -31,10 +30,9 @@ public class GUIItemButton : GUIItem
 		}
 		base.setPressed(bPressed);
 
-		Texture2D tex = bPressed ? _texPressedState : _texNormalState;
-		if(tex != null)
+		if(!bPressed && _texNormalState != null)
 		{
-			GetComponent<GUITexture>().texture = tex;
+			GetComponent<GUITexture>().texture = _texNormalState;
 		}
 	}
 

@@ -18,7 +18,6 @@ public class GUIItemsManager : MonoBehaviour
 	/// </summary>
 	public void Init()
 	{
-		meState = eGUI_ITEMS_MANAGER_STATE.Entering;
 		foreach(GUIItem item in GetComponentsInChildren<GUIItem>(true))
 		{
 			item.mobjScreen = this;
