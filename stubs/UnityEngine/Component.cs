@@ -159,7 +159,6 @@ namespace UnityEngine
 			rotation = qRotation;
 		}
 
-		public int childCount { get { return mlstChildren.Count; } }
 
 		public Transform GetChild(int index)
 		{

@@ -18,9 +18,7 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
 		public static bool HasKey(string key) { return sdicValues.ContainsKey(key); }
-		public static void DeleteKey(string key) { sdicValues.Remove(key); }
 		public static void DeleteAll() { sdicValues.Clear(); }
-		public static void Save() { }
 
 		private static T Get<T>(string sKey, T defaultValue)
 		{
@@ -48,17 +46,14 @@ namespace UnityEngine
 	{
 		private static bool mbButton, mbButtonDown, mbButtonUp;
 		private static readonly HashSet<KeyCode> sstHeld = new HashSet<KeyCode>();
-		private static readonly HashSet<KeyCode> sstDown = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> sstUp = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition { get; internal set; }
 		public static int touchCount { get { return 0; } }
 
-		public static bool GetMouseButton(int button) { return button == 0 && mbButton; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mbButtonDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mbButtonUp; }
 		public static bool GetKey(KeyCode key) { return sstHeld.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return sstDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return sstUp.Contains(key); }
 
 		internal static void SetButton(bool bDown)
@@ -73,11 +68,11 @@ namespace UnityEngine
 
 		internal static void SetKey(KeyCode key, bool bDown)
 		{
-			if (bDown && sstHeld.Add(key))
+			if (bDown)
 			{
-				sstDown.Add(key);
+				sstHeld.Add(key);
 			}
-			else if (!bDown && sstHeld.Remove(key))
+			else if (sstHeld.Remove(key))
 			{
 				sstUp.Add(key);
 			}
@@ -86,7 +81,6 @@ namespace UnityEngine
 		internal static void ClearEdges()
 		{
 			mbButtonDown = mbButtonUp = false;
-			sstDown.Clear();
 			sstUp.Clear();
 		}
 
@@ -147,7 +141,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Out.WriteLine("[log] " + message); }
-		public static void LogWarning(object message) { Console.Out.WriteLine("[warning] " + message); }
 		public static void LogError(object message) { Console.Out.WriteLine("[error] " + message); }
 	}
 
@@ -277,11 +270,6 @@ namespace UnityEngine
 				return;
 			}
 			marrPositions[index] = position;
-		}
-
-		public Vector3 GetPosition(int index)
-		{
-			return marrPositions[index];
 		}
 	}
 
