@@ -52,7 +52,7 @@ public static class Program
 		{
 			case "help":
 				Console.WriteLine("wait SECONDS | click NAME | pointer X Y | press | release | key Escape | away MINUTES | show | quit");
-				Console.WriteLine("(pointer is in screen pixels, 640 x 1136, origin bottom-left; the bear stands near 320 315)");
+				Console.WriteLine("(pointer is in screen pixels, 640 x 1136, origin bottom-left; the bear stands near 320 60)");
 				break;
 			case "wait":
 				Host.Run((int)Math.Round(float.Parse(words[1]) / Host.FrameTime));

@@ -13,8 +13,9 @@ public static class SceneBuilder
 {
 	public const int ScreenWidth = 640;
 	public const int ScreenHeight = 1136;
-	// 128 pixels a world unit keeps the camera's screen/world conversions exact.
-	public const float PixelsPerUnit = 128f;
+	// 256 pixels a world unit keeps the camera's screen/world conversions exact and puts the bear at
+	// the bottom of the screen.
+	public const float PixelsPerUnit = 256f;
 	static List<GameObject> mlistPrefabs = new List<GameObject>();
 
 	public static GuiHandler Build()
@@ -65,14 +66,14 @@ public static class SceneBuilder
 		gui._audioEffect = Clips("effect", 9);
 
 		// The bear, its aim indicator and the walls.
-		GameObject bear = Child(gamePlay, "Bear", 0, -2.6f, -1f);
+		GameObject bear = Child(gamePlay, "Bear", 0, -2.1f, -1f);
 		bear.AddComponent<scalePlayer>();
 		Animation clips = bear.AddComponent<Animation>();
 		foreach (string clip in new string[] { "Idle", "Waiting", "Win", "Throw", "CornerLeft", "Left", "middle", "right", "CornerRight", "Fail", "Dance", "DanceMedium", "DanceHigh", "DanceHighScore" })
 		{
 			clips.AddClip(new AnimationClip { name = clip }, clip);
 		}
-		GameObject indicator = Child(gamePlay, "Indicator", 0, -1.6f, -1.4f);
+		GameObject indicator = Child(gamePlay, "Indicator", 0, -1.7f, -1.4f);
 		indicator.AddComponent<Renderer>().material = new Material { name = "indicator" };
 		changeTexture indicatorTex = indicator.AddComponent<changeTexture>();
 		SetTextures(indicatorTex, "_tomato", "_mango", "_orange", "_grapes", "_leman", "_apple", "_woodApple", "_pumpkin", "_multicolor", "_slicer", "_rowCutter", "_chainHook");
@@ -147,7 +148,7 @@ public static class SceneBuilder
 		manager._FruitPrefeb = holder;
 
 		GameObject ball = Prefab("BallFruit", 0, 0, -1.5f);
-		ball.transform.localScale = new Vector3(2.37f, 2.37f, 2.37f);
+		ball.transform.localScale = new Vector3(1.185f, 1.185f, 1.185f);
 		ball.AddComponent<SpriteData>();
 		ball.AddComponent<SphereCollider>().radius = 0.4f;
 		ball.AddComponent<BallHandler>();
@@ -163,7 +164,7 @@ public static class SceneBuilder
 		foreach (string field in new string[] { "_apple", "_coconut", "_grapes", "_honey", "_leman", "_mango", "_multicolor", "_orange", "_pumpkin", "_rowCutter", "_slicer", "_timePower", "_tomato", "_woodApple" })
 		{
 			GameObject fruit = Prefab(field.Substring(1), 0, 0, -1.5f);
-			fruit.transform.localScale = new Vector3(2.37f, 2.37f, 2.37f);
+			fruit.transform.localScale = new Vector3(1.185f, 1.185f, 1.185f);
 			Body(fruit);
 			fruit.AddComponent<SphereCollider>().radius = 0.45f;
 			fruit.AddComponent<setTag>();

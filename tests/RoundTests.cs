@@ -192,10 +192,10 @@ public class RoundTests : GameTest
 	[Theory]
 	[InlineData(320, 900, "middle", "Throw")]
 	[InlineData(100, 900, "Left", "Throw")]
-	[InlineData(0, 700, "CornerLeft", "Throw")]
+	[InlineData(20, 361, "CornerLeft", "Throw")]
 	[InlineData(540, 900, "right", "Throw")]
-	[InlineData(640, 700, "CornerRight", "Throw")]
-	[InlineData(620, 330, "Idle", "Idle")]
+	[InlineData(620, 361, "CornerRight", "Throw")]
+	[InlineData(620, 161, "Idle", "Idle")]
 	public void PointerAngleSetsThePoseAndOnlyAnUpwardAimThrows(int x, int y, string pose, string afterRelease)
 	{
 		StartRound();
