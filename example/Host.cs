@@ -46,21 +46,51 @@ public static class Host
 		return Engine.SceneObjects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<GUIItemsManager>()).LastOrDefault(m => m != null);
 	}
 
-	// Pointer down and up on the centre of the visible item of that name; false when there is none.
-	public static bool Click(string name)
+	// The newest live object of that name, as placed or as instantiated ("name(Clone)").
+	public static GameObject Find(string name)
 	{
-		GUITexture item = Engine.SceneObjects.Where(o => (o.name == name || o.name == name + "(Clone)") && o.activeInHierarchy).Select(o => o.GetComponent<GUITexture>()).LastOrDefault(t => t != null && t.enabled);
+		return Engine.SceneObjects.LastOrDefault(o => Named(o, name));
+	}
+
+	static bool Named(GameObject obj, string name)
+	{
+		return (obj.name == name || obj.name == name + "(Clone)") && obj.activeInHierarchy;
+	}
+
+	// The pointer on the centre of the visible item of that name; false when there is none.
+	public static bool Point(string name)
+	{
+		GUITexture item = Engine.SceneObjects.Where(o => Named(o, name)).Select(o => o.GetComponent<GUITexture>()).LastOrDefault(t => t != null && t.enabled);
 		if (item == null)
 		{
 			return false;
 		}
 		Rect rect = item.GetScreenRect();
 		Engine.SetPointer(rect.x + rect.width / 2, rect.y + rect.height / 2);
+		return true;
+	}
+
+	// Pointer down and up on the centre of the visible item of that name; false when there is none.
+	public static bool Click(string name)
+	{
+		if (!Point(name))
+		{
+			return false;
+		}
 		Engine.SetMouseButton(true);
 		Run(1);
 		Engine.SetMouseButton(false);
 		Run(1);
 		return true;
+	}
+
+	// A key pressed for one frame and released on the next.
+	public static void Key(KeyCode key)
+	{
+		Engine.SetKey(key, true);
+		Run(1);
+		Engine.SetKey(key, false);
+		Run(1);
 	}
 
 	// The phone is put away for a while: the clock moves on, so every time the game saved is

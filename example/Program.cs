@@ -76,11 +76,7 @@ public static class Program
 				Host.Run(1);
 				break;
 			case "key":
-				KeyCode key = Enum.Parse<KeyCode>(words[1]);
-				Engine.SetKey(key, true);
-				Host.Run(1);
-				Engine.SetKey(key, false);
-				Host.Run(1);
+				Host.Key(Enum.Parse<KeyCode>(words[1]));
 				break;
 			case "away":
 				Host.Away(int.Parse(words[1]));

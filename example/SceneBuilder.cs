@@ -206,6 +206,8 @@ public static class SceneBuilder
 		GameObject xpBar = Prefab("XpBar", 0.3f, 0.9f, 0);
 		xpBar.AddComponent<GUITexture>();
 		xpBar.AddComponent<ProgressBarScript>()._iNumberofTextures = 30;
+		GameObject xpRewardLabel = Label("XpReward", 0.3f, 0.5f, "");
+		GameObject moneyRewardLabel = Label("MoneyReward", 0.7f, 0.5f, "");
 		GameObject moneyReward = Popup("MoneyRewardAnimation", 0.5f, 0.5f, 0.5f, 0.95f);
 		GameObject xpReward = Popup("XpRewardAnimation", 0.5f, 0.5f, 0.3f, 0.9f);
 
@@ -223,8 +225,8 @@ public static class SceneBuilder
 		lifeBarMenu.AddComponent<GUITexture>();
 		lifeBarMenu.AddComponent<MenuProgressBarScript>();
 		Child(lifeBarMenu, "life", 0.3f, 0.85f, 0).SetActive(false);
-		secondMenu._objLifeRemain = Label(second, "lifeText", 0.2f, 0.95f, "");
-		secondMenu.nexthoneytime = Label(second, "nexthoneytime", 0.2f, 0.9f, "").GetComponent<GUIText>();
+		secondMenu._objLifeRemain = Label("lifeText", 0.2f, 0.95f, "", second);
+		secondMenu.nexthoneytime = Label("nexthoneytime", 0.2f, 0.9f, "", second).GetComponent<GUIText>();
 		secondMenu._SettingsBtn = second.transform.Find("Settings").gameObject;
 		secondMenu._SoundButton = second.transform.Find("MusicBtnMenuOn").gameObject;
 		secondMenu._moneyRemain = moneyLabel;
@@ -262,8 +264,8 @@ public static class SceneBuilder
 		GameObject over = Screen("GameOverPopUp", "GameOverShareBtn", "GameOverSkipBtn", "HooneyPlusBtn", "DollarPlusBtn", "HelpBtn", "MusicBtnMenu");
 		gameOverHandler overHandler = over.AddComponent<gameOverHandler>();
 		overHandler._score = Label("Score", 0.5f, 0.6f, "");
-		overHandler._xpReward = Label("XpReward", 0.3f, 0.5f, "");
-		overHandler._moneyReward = Label("MoneyReward", 0.7f, 0.5f, "");
+		overHandler._xpReward = xpRewardLabel;
+		overHandler._moneyReward = moneyRewardLabel;
 		overHandler._moneyRemain = moneyLabel;
 		overHandler._lifeBar = xpBar;
 		overHandler._levelUp = levelLabel;
@@ -277,8 +279,8 @@ public static class SceneBuilder
 		GameObject levelUp = Screen("levelUpPopUp", "levelUpShareBtn", "levelUpSkipBtn", "HooneyPlusBtn", "DollarPlusBtn", "HelpBtn", "MusicBtnMenu");
 		levelUpHandler levelHandler = levelUp.AddComponent<levelUpHandler>();
 		levelHandler._levelUpText = Label("LevelUpText", 0.5f, 0.6f, "");
-		levelHandler._xpReward = Label("XpReward", 0.3f, 0.5f, "");
-		levelHandler._moneyReward = Label("MoneyReward", 0.7f, 0.5f, "");
+		levelHandler._xpReward = xpRewardLabel;
+		levelHandler._moneyReward = moneyRewardLabel;
 		levelHandler._moneyRemain = moneyLabel;
 		levelHandler._lifeBar = xpBar;
 		levelHandler._levelUp = levelLabel;
@@ -368,16 +370,9 @@ public static class SceneBuilder
 		return button;
 	}
 
-	static GameObject Label(string name, float x, float y, string text)
+	static GameObject Label(string name, float x, float y, string text, GameObject screen = null)
 	{
-		GameObject label = Prefab(name, x, y, 0);
-		label.AddComponent<GUIText>().text = text;
-		return label;
-	}
-
-	static GameObject Label(GameObject parent, string name, float x, float y, string text)
-	{
-		GameObject label = Child(parent, name, x, y, 0);
+		GameObject label = screen == null ? Prefab(name, x, y, 0) : Child(screen, name, x, y, 0);
 		label.AddComponent<GUIText>().text = text;
 		return label;
 	}

@@ -80,12 +80,7 @@ public class ExternalInterfaceHandler : MonoBehaviour
 	{
 		int first = answer.IndexOf ('|');
 		int last = answer.LastIndexOf ('|');
-		Queue<ReceivedCallBack> queue;
-		if (!mdictPending.TryGetValue (answer.Substring (0, last), out queue) || queue.Count == 0)
-		{
-			return;
-		}
-		ReceivedCallBack callBack = queue.Dequeue ();
+		ReceivedCallBack callBack = mdictPending [answer.Substring (0, last)].Dequeue ();
 		if (callBack != null)
 		{
 			eEXTERNAL_REQ_TYPE type = (eEXTERNAL_REQ_TYPE)Enum.Parse (typeof (eEXTERNAL_REQ_TYPE), answer.Substring (0, first));

@@ -16,10 +16,6 @@ public class GUIItemButton : GUIItem
 	public void setDisabled(bool bDisabled)
 	{
 		mbDisabled = bDisabled;
-		if(bDisabled && mbPressed)
-		{
-			setPressed(false);
-		}
 	}
 
 	protected override void setPressed(bool bPressed)

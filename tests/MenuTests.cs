@@ -5,28 +5,14 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-	static GameObject Live(string name)
-	{
-		return Engine.SceneObjects.LastOrDefault(o => (o.name == name || o.name == name + "(Clone)") && o.activeInHierarchy);
-	}
-
 	static string Text(string name)
 	{
-		return Live(name).GetComponent<GUIText>().text;
-	}
-
-	static void Escape()
-	{
-		Engine.SetKey(KeyCode.Escape, true);
-		Host.Run(1);
-		Engine.SetKey(KeyCode.Escape, false);
-		Host.Run(1);
+		return Host.Find(name).GetComponent<GUIText>().text;
 	}
 
 	static void Hover(string name)
 	{
-		Rect rect = Live(name).GetComponent<GUITexture>().GetScreenRect();
-		Engine.SetPointer(rect.x + rect.width / 2, rect.y + rect.height / 2);
+		Assert.True(Host.Point(name));
 		Host.Run(1);
 	}
 
@@ -53,7 +39,7 @@ public class MenuTests : GameTest
 		Assert.Equal("MainMenuBtnHandlerFirst", Screen());
 		Assert.Equal("5", Text("LifeRemain"));
 		Assert.Equal("1", Text("LevelUp"));
-		Assert.Equal(0.09f, Live("XpBar").transform.position.x, 3);
+		Assert.Equal(0.09f, Host.Find("XpBar").transform.position.x, 3);
 	}
 
 	[Fact]
@@ -70,7 +56,7 @@ public class MenuTests : GameTest
 		Assert.Equal(80, PlayerPrefs.GetInt("moneyRemain"));
 		Assert.Equal("2", Text("LifeRemain"));
 		Assert.Equal("4", Text("LevelUp"));
-		Assert.Equal(0.21f, Live("XpBar").transform.position.x, 2);
+		Assert.Equal(0.21f, Host.Find("XpBar").transform.position.x, 2);
 	}
 
 	[Fact]
@@ -78,9 +64,9 @@ public class MenuTests : GameTest
 	{
 		OpenSecondMenu();
 		Assert.Equal("MainMenuBtnHandlerSecond", Screen());
-		Assert.Null(Live("PlayBtn"));
-		Assert.Null(Live("LifeRemain"));
-		Assert.Null(Live("XpBar"));
+		Assert.Null(Host.Find("PlayBtn"));
+		Assert.Null(Host.Find("LifeRemain"));
+		Assert.Null(Host.Find("XpBar"));
 		Assert.Single(Engine.SceneObjects, o => o.name == "LevelUp(Clone)");
 		Assert.Equal("5", Text("lifeText"));
 	}
@@ -119,10 +105,10 @@ public class MenuTests : GameTest
 	public void DisabledButtonIgnoresClicks()
 	{
 		Wait(1);
-		Live("HelpBtn").GetComponent<GUIItemButton>().setDisabled(true);
+		Host.Find("HelpBtn").GetComponent<GUIItemButton>().setDisabled(true);
 		Click("HelpBtn");
 		Assert.Equal("MainMenuBtnHandlerFirst", Screen());
-		Live("HelpBtn").GetComponent<GUIItemButton>().setDisabled(false);
+		Host.Find("HelpBtn").GetComponent<GUIItemButton>().setDisabled(false);
 		Click("HelpBtn");
 		Assert.Equal("helpPopUp", Screen());
 	}
@@ -150,12 +136,12 @@ public class MenuTests : GameTest
 	public void PowerUpButtonsUnlockByLevel(int level, int unlocked)
 	{
 		SecondMenuAt(level, 500);
-		Assert.NotNull(Live("PumpkinBtn"));
+		Assert.NotNull(Host.Find("PumpkinBtn"));
 		string[] powers = { "Timer", "MultiColor", "Slicer", "RowCutter" };
 		for (int i = 0; i < powers.Length; i++)
 		{
-			Assert.Equal(i < unlocked, Live(powers[i] + "Btn") != null);
-			Assert.Equal(i >= unlocked, Live(powers[i] + "Lock") != null);
+			Assert.Equal(i < unlocked, Host.Find(powers[i] + "Btn") != null);
+			Assert.Equal(i >= unlocked, Host.Find(powers[i] + "Lock") != null);
 		}
 	}
 
@@ -195,10 +181,10 @@ public class MenuTests : GameTest
 		Click(power + "Btn");
 		Assert.Equal(3000 - price, PlayerPrefs.GetInt("moneyRemain"));
 		Assert.Equal("" + (3000 - price), Text("MoneyRemain"));
-		Assert.NotNull(Live(power + "Selected"));
+		Assert.NotNull(Host.Find(power + "Selected"));
 		Click(power + "Btn");
 		Assert.Equal(3000, PlayerPrefs.GetInt("moneyRemain"));
-		Assert.Null(Live(power + "Selected"));
+		Assert.Null(Host.Find(power + "Selected"));
 	}
 
 	[Fact]
@@ -209,7 +195,7 @@ public class MenuTests : GameTest
 		Click("HooneyPlusBtn");
 		Assert.Equal("EnergyShop", Screen());
 		Assert.Equal(500, PlayerPrefs.GetInt("moneyRemain"));
-		Assert.Null(Live("PumpkinSelected"));
+		Assert.Null(Host.Find("PumpkinSelected"));
 	}
 
 	[Fact]
@@ -248,7 +234,7 @@ public class MenuTests : GameTest
 		{
 			Hover(button);
 		}
-		Assert.Equal(image, Live("DescriptionText").GetComponent<GUITexture>().texture.name);
+		Assert.Equal(image, Host.Find("DescriptionText").GetComponent<GUITexture>().texture.name);
 	}
 
 	[Fact]
@@ -273,7 +259,7 @@ public class MenuTests : GameTest
 		Wait(1);
 		Click("PlayBtn");
 		Wait(settled ? 1 : 0);
-		Escape();
+		Host.Key(KeyCode.Escape);
 		Assert.Equal(settled, Engine.QuitRequested);
 		Assert.Equal(settled, NativePlatform.Log.Contains("ApplicationQuit"));
 	}
@@ -354,10 +340,10 @@ public class MenuTests : GameTest
 	public void BackKeyPausesTheRoundAndBackKeyResumesIt()
 	{
 		StartRound();
-		Escape();
+		Host.Key(KeyCode.Escape);
 		Assert.StartsWith("PausePopUp", Screen());
 		Wait(1);
-		Escape();
+		Host.Key(KeyCode.Escape);
 		Assert.Equal("GamePlayBtnHandler", Screen());
 		Assert.True(Gui._bGameResume);
 	}
@@ -406,7 +392,7 @@ public class MenuTests : GameTest
 		Wait(1);
 		if (backKey)
 		{
-			Escape();
+			Host.Key(KeyCode.Escape);
 		}
 		else
 		{

@@ -74,7 +74,7 @@ public class ShopTests : GameTest
 		OpenShop(opener);
 		if (byKey)
 		{
-			Escape();
+			Host.Key(KeyCode.Escape);
 		}
 		else
 		{
@@ -146,7 +146,7 @@ public class ShopTests : GameTest
 		OpenPopUp(popUp);
 		if (byKey)
 		{
-			Escape();
+			Host.Key(KeyCode.Escape);
 		}
 		else
 		{
@@ -271,14 +271,6 @@ public class ShopTests : GameTest
 			Click("WatchVideoBtn");
 			Wait(0.1f);
 		}
-	}
-
-	static void Escape()
-	{
-		Engine.SetKey(KeyCode.Escape, true);
-		Host.Run(1);
-		Engine.SetKey(KeyCode.Escape, false);
-		Host.Run(1);
 	}
 
 	static string Label(string name)

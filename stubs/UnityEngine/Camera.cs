@@ -26,8 +26,6 @@ namespace UnityEngine
 			}
 		}
 
-		public float aspect { get { return (float)Screen.width / Screen.height; } }
-
 		private double PixelsPerUnit { get { return Screen.height / (2.0 * orthographicSize); } }
 
 		public Vector3 WorldToScreenPoint(Vector3 position)

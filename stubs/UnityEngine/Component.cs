@@ -41,11 +41,6 @@ namespace UnityEngine
 		{
 			return mobjGameObject.GetComponentsInChildren<T>(includeInactive);
 		}
-
-		public T GetComponentInParent<T>() where T : Component
-		{
-			return mobjGameObject.GetComponentInParent<T>();
-		}
 	}
 
 	public class Behaviour : Component
@@ -117,12 +112,6 @@ namespace UnityEngine
 		{
 			get { return mtrParent == null ? mqLocalRotation : mtrParent.rotation * mqLocalRotation; }
 			set { mqLocalRotation = mtrParent == null ? value : Quaternion.Inverse(mtrParent.rotation) * value; }
-		}
-
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 localScale

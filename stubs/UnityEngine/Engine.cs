@@ -19,9 +19,6 @@ namespace UnityEngine
 		// Set by Application.Quit (after OnApplicationQuit was sent).
 		public static bool QuitRequested { get; internal set; }
 
-		// The last level Application.LoadLevel asked for (a name, or the index as text).
-		public static string LoadedLevel { get; internal set; }
-
 		// Every scene object not destroyed, active or not; prefabs are not in the scene.
 		public static IEnumerable<GameObject> SceneObjects
 		{
@@ -94,7 +91,6 @@ namespace UnityEngine
 			Screen.width = 640;
 			Screen.height = 1136;
 			QuitRequested = false;
-			LoadedLevel = null;
 		}
 
 		// Takes go and its children out of the scene: a template for Instantiate, never updated

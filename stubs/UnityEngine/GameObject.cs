@@ -147,19 +147,6 @@ namespace UnityEngine
 			}
 		}
 
-		public T GetComponentInParent<T>() where T : Component
-		{
-			for (Transform tr = mtrTransform; tr != null; tr = tr.mtrParent)
-			{
-				T comp = tr.gameObject.GetComponent<T>();
-				if (comp != null)
-				{
-					return comp;
-				}
-			}
-			return null;
-		}
-
 		// To every script on this object that has the method (any access level).
 		public void SendMessage(string methodName, object value)
 		{

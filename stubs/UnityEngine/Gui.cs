@@ -47,7 +47,6 @@ namespace UnityEngine
 	public class GUIText : GUIElement
 	{
 		public string text = "";
-		public Color color = Color.white;
 		public int fontSize;
 		public float lineSpacing = 1f;
 		private Material mobjMaterial;

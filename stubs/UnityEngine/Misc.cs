@@ -116,15 +116,9 @@ namespace UnityEngine
 			Engine.QuitRequested = true;
 		}
 
-		// Only recorded, in Engine.LoadedLevel.
+		// One scene here: nothing is loaded.
 		public static void LoadLevel(string name)
 		{
-			Engine.LoadedLevel = name;
-		}
-
-		public static void LoadLevel(int index)
-		{
-			Engine.LoadedLevel = index.ToString();
 		}
 	}
 
@@ -144,11 +138,7 @@ namespace UnityEngine
 		public static void LogError(object message) { Console.Out.WriteLine("[error] " + message); }
 	}
 
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float mfSeconds;
 
@@ -158,7 +148,7 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour mobjOwner;
 		internal readonly Stack<IEnumerator> mstkRoutines = new Stack<IEnumerator>();

@@ -66,11 +66,6 @@ namespace UnityEngine
 			return miId;
 		}
 
-		public override string ToString()
-		{
-			return name + " (" + GetType().FullName + ")";
-		}
-
 		public static Object Instantiate(Object original)
 		{
 			return Clone(original, false, Vector3.zero, Quaternion.identity);

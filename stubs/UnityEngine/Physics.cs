@@ -7,10 +7,7 @@ namespace UnityEngine
 {
 	public enum ForceMode
 	{
-		Force = 0,
-		Acceleration = 5,
-		Impulse = 1,
-		VelocityChange = 2
+		Impulse = 1
 	}
 
 	public class Rigidbody : Component
@@ -21,17 +18,10 @@ namespace UnityEngine
 		public bool isKinematic;
 		public bool freezeRotation;
 
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+		// An impulse changes the velocity by force / mass at once.
+		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			if (mode == ForceMode.Force || mode == ForceMode.Impulse)
-			{
-				force = force / mass;
-			}
-			if (mode == ForceMode.Force || mode == ForceMode.Acceleration)
-			{
-				force = force * Time.deltaTime;
-			}
-			velocity = velocity + force;
+			velocity = velocity + force / mass;
 		}
 	}
 
@@ -110,7 +100,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Physics
@@ -132,14 +121,10 @@ namespace UnityEngine
 			foreach (Collider col in LiveColliders())
 			{
 				float fDist;
-				Vector3 vNormal;
-				if (RayHit(ray, col, out fDist, out vNormal) && fDist <= fBest)
+				if (RayHit(ray, col, out fDist) && fDist <= fBest)
 				{
 					fBest = fDist;
 					hitInfo.collider = col;
-					hitInfo.distance = fDist;
-					hitInfo.point = ray.GetPoint(fDist);
-					hitInfo.normal = vNormal;
 				}
 			}
 			return hitInfo.collider != null;
@@ -319,10 +304,9 @@ namespace UnityEngine
 			return new Vector3(0f, 0f, vDelta.z >= 0f ? 1f : -1f);
 		}
 
-		private static bool RayHit(Ray ray, Collider col, out float fDist, out Vector3 vNormal)
+		private static bool RayHit(Ray ray, Collider col, out float fDist)
 		{
 			fDist = 0f;
-			vNormal = Vector3.zero;
 			if (col is SphereCollider)
 			{
 				SphereCollider sphere = (SphereCollider)col;
@@ -335,7 +319,6 @@ namespace UnityEngine
 					return false;
 				}
 				fDist = -fB - (float)Math.Sqrt(fDisc);
-				vNormal = (ray.GetPoint(fDist) - sphere.WorldCenter).normalized;
 				return true;
 			}
 			BoxCollider box = (BoxCollider)col;
@@ -344,7 +327,6 @@ namespace UnityEngine
 			float[] arrOrigin = { ray.origin.x, ray.origin.y, ray.origin.z };
 			float[] arrDir = { ray.direction.x, ray.direction.y, ray.direction.z };
 			float[] arrMin = { vMin.x, vMin.y, vMin.z }, arrMax = { vMax.x, vMax.y, vMax.z };
-			int iAxis = 0;
 			for (int i = 0; i < 3; i++)
 			{
 				if (arrDir[i] == 0f)
@@ -359,7 +341,6 @@ namespace UnityEngine
 				if (Math.Min(fT1, fT2) > fNear)
 				{
 					fNear = Math.Min(fT1, fT2);
-					iAxis = i;
 				}
 				fFar = Math.Min(fFar, Math.Max(fT1, fT2));
 			}
@@ -368,9 +349,6 @@ namespace UnityEngine
 				return false;
 			}
 			fDist = fNear;
-			float[] arrNormal = new float[3];
-			arrNormal[iAxis] = arrDir[iAxis] > 0f ? -1f : 1f;
-			vNormal = new Vector3(arrNormal[0], arrNormal[1], arrNormal[2]);
 			return true;
 		}
 	}

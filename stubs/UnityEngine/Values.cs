@@ -15,7 +15,6 @@ namespace UnityEngine
 		}
 
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
-		public static Vector2 one { get { return new Vector2(1f, 1f); } }
 
 		public float sqrMagnitude { get { return x * x + y * y; } }
 		public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
@@ -26,11 +25,6 @@ namespace UnityEngine
 				float fMag = magnitude;
 				return fMag > 1E-05f ? this / fMag : zero;
 			}
-		}
-
-		public void Normalize()
-		{
-			this = normalized;
 		}
 
 		public static float Dot(Vector2 a, Vector2 b)
@@ -56,9 +50,7 @@ namespace UnityEngine
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 		public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
 		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
@@ -67,7 +59,6 @@ namespace UnityEngine
 
 		public override bool Equals(object other) { return other is Vector2 && x.Equals(((Vector2)other).x) && y.Equals(((Vector2)other).y); }
 		public override int GetHashCode() { return HashCode.Combine(x, y); }
-		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
 	}
 
 	public struct Vector3
@@ -93,11 +84,7 @@ namespace UnityEngine
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
-		public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
-		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
-		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
@@ -110,11 +97,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void Normalize()
-		{
-			this = normalized;
-		}
-
 		public static float Dot(Vector3 a, Vector3 b)
 		{
 			return a.x * b.x + a.y * b.y + a.z * b.z;
@@ -125,24 +107,11 @@ namespace UnityEngine
 			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		}
 
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
-
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
-		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-
-		public override bool Equals(object other) { return other is Vector3 && x.Equals(((Vector3)other).x) && y.Equals(((Vector3)other).y) && z.Equals(((Vector3)other).z); }
-		public override int GetHashCode() { return HashCode.Combine(x, y, z); }
-		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
 	public struct Quaternion
@@ -182,38 +151,6 @@ namespace UnityEngine
 			return new Quaternion(-q.x, -q.y, -q.z, q.w);
 		}
 
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				double dSinX = 2.0 * (w * x - y * z);
-				double dX, dY, dZ;
-				if (Math.Abs(dSinX) >= 0.99999)
-				{
-					dX = Math.Sign(dSinX) * Math.PI / 2.0;
-					dY = Math.Atan2(2.0 * (w * y - x * z), 1.0 - 2.0 * (y * y + z * z));
-					dZ = 0.0;
-				}
-				else
-				{
-					dX = Math.Asin(dSinX);
-					dY = Math.Atan2(2.0 * (w * y + x * z), 1.0 - 2.0 * (x * x + y * y));
-					dZ = Math.Atan2(2.0 * (w * z + x * y), 1.0 - 2.0 * (x * x + z * z));
-				}
-				return new Vector3(Wrap360(dX), Wrap360(dY), Wrap360(dZ));
-			}
-			set
-			{
-				this = Euler(value);
-			}
-		}
-
-		private static float Wrap360(double dRad)
-		{
-			double dDeg = dRad * 180.0 / Math.PI % 360.0;
-			return (float)(dDeg < 0.0 ? dDeg + 360.0 : dDeg);
-		}
-
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
 			return new Quaternion(
@@ -228,8 +165,6 @@ namespace UnityEngine
 			Quaternion qR = q * new Quaternion(v.x, v.y, v.z, 0f) * Inverse(q);
 			return new Vector3(qR.x, qR.y, qR.z);
 		}
-
-		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 	}
 
 	public struct Color
@@ -247,14 +182,9 @@ namespace UnityEngine
 			this.a = a;
 		}
 
-		public Color(float r, float g, float b) : this(r, g, b, 1f)
-		{
-		}
-
 		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
 		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
 		public static Color Lerp(Color a, Color b, float t)
 		{
@@ -264,39 +194,15 @@ namespace UnityEngine
 
 		public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
 		public static Color operator -(Color a, Color b) { return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
-		public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
 		public static Color operator *(Color a, float d) { return new Color(a.r * d, a.g * d, a.b * d, a.a * d); }
-		public static bool operator ==(Color a, Color b) { return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a; }
-		public static bool operator !=(Color a, Color b) { return !(a == b); }
-
-		public override bool Equals(object other) { return other is Color && this == (Color)other; }
-		public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
-		public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 	}
 
+	// Data only: nothing reads the colour.
 	public struct Color32
 	{
-		public byte r;
-		public byte g;
-		public byte b;
-		public byte a;
-
 		public Color32(byte r, byte g, byte b, byte a)
 		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = a;
 		}
-
-		public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
-		public static implicit operator Color32(Color c)
-		{
-			return new Color32((byte)Math.Round(Mathf.Clamp01(c.r) * 255f), (byte)Math.Round(Mathf.Clamp01(c.g) * 255f),
-				(byte)Math.Round(Mathf.Clamp01(c.b) * 255f), (byte)Math.Round(Mathf.Clamp01(c.a) * 255f));
-		}
-
-		public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
 	}
 
 	public struct Rect
@@ -314,23 +220,15 @@ namespace UnityEngine
 			this.height = height;
 		}
 
-		public float xMin { get { return x; } }
-		public float yMin { get { return y; } }
-		public float xMax { get { return x + width; } }
-		public float yMax { get { return y + height; } }
-		public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } }
-
 		public bool Contains(Vector2 point)
 		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+			return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
 		}
 
 		public bool Contains(Vector3 point)
 		{
 			return Contains(new Vector2(point.x, point.y));
 		}
-
-		public override string ToString() { return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
 	}
 
 	public struct Ray
@@ -343,21 +241,11 @@ namespace UnityEngine
 			this.origin = origin;
 			this.direction = direction.normalized;
 		}
-
-		public Vector3 GetPoint(float distance)
-		{
-			return origin + direction * distance;
-		}
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public Vector3 normal;
-		public float distance;
-
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public static class Mathf
@@ -369,18 +257,11 @@ namespace UnityEngine
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static int Min(int a, int b) { return a < b ? a : b; }
-		public static float Max(float a, float b) { return a > b ? a : b; }
-		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
-		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-		public static float Round(float f) { return (float)Math.Round(f); }
 		public static float Clamp01(float f) { return f < 0f ? 0f : (f > 1f ? 1f : f); }
 		public static float Clamp(float f, float min, float max) { return f < min ? min : (f > max ? max : f); }
-		public static int Clamp(int i, int min, int max) { return i < min ? min : (i > max ? max : i); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 
 		public static float PingPong(float t, float length)
@@ -398,8 +279,6 @@ namespace UnityEngine
 		{
 			sobjRandom = new System.Random(seed);
 		}
-
-		public static float value { get { return (float)sobjRandom.NextDouble(); } }
 
 		// The max is excluded (min itself when max <= min).
 		public static int Range(int min, int max)
