@@ -52,7 +52,7 @@ public static class Program
 		{
 			case "help":
 				Console.WriteLine("wait SECONDS | click NAME | pointer X Y | press | release | key Escape | away MINUTES | show | quit");
-				Console.WriteLine("(pointer is in screen pixels, 640 x 1136, origin bottom-left; the bear stands near 320 60)");
+				Console.WriteLine("(pointer is in screen pixels, 640 x 1136, origin bottom-left; the bear stands near 320 150)");
 				break;
 			case "wait":
 				Host.Run((int)Math.Round(float.Parse(words[1]) / Host.FrameTime));
@@ -102,7 +102,8 @@ public static class Program
 		Console.WriteLine("texts: " + string.Join("  ", shown.Select(o => o.GetComponent<GUIText>()).Where(t => t != null && t.enabled && t.text != "").Select(t => t.name.Replace("(Clone)", "") + "=" + t.text.Replace("\n", " "))));
 		Console.WriteLine("buttons: " + string.Join(" ", shown.Select(o => o.GetComponent<GUIItem>()).Where(b => b != null && b.GetComponent<GUITexture>().enabled).Select(b => b.name.Replace("(Clone)", ""))));
 		Console.WriteLine("lives " + PlayerPrefs.GetInt("lifeRemain") + "  coins " + PlayerPrefs.GetInt("moneyRemain") + "  level " + PlayerPrefs.GetInt("levelUp")
-			+ "  xp " + PlayerPrefs.GetFloat("Xp").ToString("0.00") + "  high score " + PlayerPrefs.GetInt("HighScore"));
+			+ "  xp " + PlayerPrefs.GetFloat("Xp").ToString("0.00") + "  high score " + PlayerPrefs.GetInt("HighScore")
+			+ "  music " + (mGui._objBackGroundSound.GetComponent<AudioSource>().isPlaying ? "on" : "off"));
 		if (mGui._gamePlay.activeSelf)
 		{
 			Console.WriteLine("round: score " + mGui.getScore() + "  bear " + mGui._animationHandler._bearObj.GetComponent<Animation>().clip.name);

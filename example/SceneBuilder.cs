@@ -13,9 +13,9 @@ public static class SceneBuilder
 {
 	public const int ScreenWidth = 640;
 	public const int ScreenHeight = 1136;
-	// 256 pixels a world unit keeps the camera's screen/world conversions exact and puts the bear at
-	// the bottom of the screen.
-	public const float PixelsPerUnit = 256f;
+	// 200 pixels a world unit puts the bear near the bottom of the screen and the fruit it throws
+	// (about y 172 px) inside grid row 1, where the board's placement code expects it.
+	public const float PixelsPerUnit = 200f;
 	static List<GameObject> mlistPrefabs = new List<GameObject>();
 
 	public static GuiHandler Build()

@@ -536,11 +536,11 @@ public class FriutManager : MonoBehaviour
             {
                 if (vBall.x < vBallWorld.x)
                 {
-                    if (!marrObjects[ball, tempiColNo - 2] && (tempiColNo - 2 >= 0))
+                    if ((tempiColNo - 2 >= 0) && !marrObjects[ball, tempiColNo - 2])
                     {
                         tempiColNo = tempiColNo - 2;
                     }
-                    else if (!marrObjects[ball - 1, tempiColNo - 1] && (tempiColNo - 1 >= 0))
+                    else if ((tempiColNo - 1 >= 0) && !marrObjects[ball - 1, tempiColNo - 1])
                     {
                         ball = ball - 1;
                         tempiColNo = tempiColNo - 1;
@@ -2023,7 +2023,9 @@ public class FriutManager : MonoBehaviour
             }
         }
         // If nothing can slide but row (visible start − 4) is occupied, the board shifts up by 2
-        // rows instead, where the negative value means upward.
+        // rows instead, where the negative value means upward. The shift is made only while the
+        // new top row stays inside the arrays (below 3 × _iTotalRow); else the sift flag is
+        // released below and play goes on.
         if (mislideDown == 0)
         {
             for (int j = 0; j <= _iTotalColoumn; j++)
@@ -2048,7 +2050,7 @@ public class FriutManager : MonoBehaviour
                 }
             }
         }
-        if ((mislideDown != 0) && ((miRowMax - mislideDown) >= (_iTotalRow + 2)))
+        if ((mislideDown != 0) && ((miRowMax - mislideDown) >= (_iTotalRow + 2)) && ((miRowMax - mislideDown) < (3 * _iTotalRow)))
         {
             float time = 0f;
             if (mislideDown > 0)

@@ -192,10 +192,10 @@ public class RoundTests : GameTest
 	[Theory]
 	[InlineData(320, 900, "middle", "Throw")]
 	[InlineData(100, 900, "Left", "Throw")]
-	[InlineData(20, 361, "CornerLeft", "Throw")]
+	[InlineData(20, 472, "CornerLeft", "Throw")]
 	[InlineData(540, 900, "right", "Throw")]
-	[InlineData(620, 361, "CornerRight", "Throw")]
-	[InlineData(620, 161, "Idle", "Idle")]
+	[InlineData(620, 472, "CornerRight", "Throw")]
+	[InlineData(620, 272, "Idle", "Idle")]
 	public void PointerAngleSetsThePoseAndOnlyAnUpwardAimThrows(int x, int y, string pose, string afterRelease)
 	{
 		StartRound();
@@ -267,6 +267,35 @@ public class RoundTests : GameTest
 		Assert.Equal("Cocanut.png", At(4, 8));
 		Assert.Equal("Cocanut.png", At(12, 8));
 		Assert.Contains(Holders(), h => Cell(h).Item1 >= 13 && h.name != "Cocanut.png");
+	}
+
+	[Fact]
+	public void FruitThatHitsTheLeftEdgeTakesTheTakenCellBelow()
+	{
+		ClearBoard();
+		Support(0, 6, 0);
+		Put(2, -1, 0);
+		Throw("Grapes.png");
+		GameObject ball = Fruit.getBallFruit();
+		Host.Run(1);
+		ball.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(80, 450, 0)) + new Vector3(0, 0, -1.5f);
+		Wait(1);
+		Assert.Equal("Grapes.png", At(3, 0));
+		Assert.NotNull(Fruit.getBallFruit());
+	}
+
+	[Fact]
+	public void BoardAtTheTopOfItsRowsIsNotShiftedUpAndPlayGoesOn()
+	{
+		ClearBoard();
+		Support(0, 22, 2);
+		Put(6, -4, 2);
+		Throw("Grapes.png");
+		Wait(1);
+		Assert.Equal("Grapes.png", At(3, 4));
+		Assert.Equal("Apple.png", At(0, 5));
+		Assert.NotNull(Fruit.getBallFruit());
+		Assert.False(Gui._animationHandler._bSiftFruits);
 	}
 
 	[Fact]
