@@ -277,6 +277,7 @@ public class RoundTests : GameTest
 		Put(2, -1, 0);
 		Throw("Grapes.png");
 		GameObject ball = Fruit.getBallFruit();
+		// After BallHandler.Start has centred it, the ball is moved left of the edge fruit, touching both.
 		Host.Run(1);
 		ball.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(80, 450, 0)) + new Vector3(0, 0, -1.5f);
 		Wait(1);
