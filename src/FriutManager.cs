@@ -507,7 +507,7 @@ public class FriutManager : MonoBehaviour
                 tempiColNo--;
                 ball--;
             }
-            else if ((tempiColNo >= _iTotalColoumn - (2 * _iColSift + 1)) && (tempiColNo < col))
+            else if ((tempiColNo >= _iTotalColoumn - (2 * _iColSift + 2)) && (tempiColNo < col))
             {
                 tempiColNo++;
                 ball--;
@@ -548,11 +548,11 @@ public class FriutManager : MonoBehaviour
                 }
                 else if (vBall.x > vBallWorld.x)
                 {
-                    if (!marrObjects[ball, tempiColNo + 2])
+                    if ((tempiColNo + 2 < _iTotalColoumn) && !marrObjects[ball, tempiColNo + 2])
                     {
                         tempiColNo = tempiColNo + 2;
                     }
-                    else if (!marrObjects[ball - 1, tempiColNo + 1])
+                    else if ((tempiColNo + 1 < _iTotalColoumn) && !marrObjects[ball - 1, tempiColNo + 1])
                     {
                         ball = ball - 1;
                         tempiColNo = tempiColNo + 1;

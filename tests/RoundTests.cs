@@ -169,6 +169,16 @@ public class RoundTests : GameTest
 	}
 
 	[Fact]
+	public void EveryLevelHasAnEvenNumberOfRows()
+	{
+		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "levels"), "*.xml"))
+		{
+			int rows = System.Text.RegularExpressions.Regex.Matches(File.ReadAllText(file), "row=\"(\\d+)\"").Select(m => m.Groups[1].Value).Distinct().Count();
+			Assert.True(rows % 2 == 0, Path.GetFileName(file) + " has " + rows + " rows, an odd count: in Arcade the next level's row 0 takes the odd grid columns and hangs on only below a last row on the even ones, which an even row count gives");
+		}
+	}
+
+	[Fact]
 	public void ReleaseAboveTheBearThrowsTheFruitNextToTheFruitItHits()
 	{
 		ClearBoard();
@@ -269,19 +279,22 @@ public class RoundTests : GameTest
 		Assert.Contains(Holders(), h => Cell(h).Item1 >= 13 && h.name != "Cocanut.png");
 	}
 
-	[Fact]
-	public void FruitThatHitsTheLeftEdgeTakesTheTakenCellBelow()
+	// The ball touches a coconut on its edge side and the taken edge cell; it replaces the edge fruit.
+	[Theory]
+	[InlineData(0, -1, 0, 80, 450, 3, 0)]
+	[InlineData(1, 0, 4, 560, 570, 4, 9)]
+	public void FruitThatHitsAnEdgeTakesTheTakenEdgeCell(int supportFrom, int row, int col, int x, int y, int gridRow, int gridCol)
 	{
 		ClearBoard();
-		Support(0, 6, 0);
-		Put(2, -1, 0);
+		Support(supportFrom, 6, col);
+		Put(2, row, col);
 		Throw("Grapes.png");
 		GameObject ball = Fruit.getBallFruit();
-		// After BallHandler.Start has centred it, the ball is moved left of the edge fruit, touching both.
+		// After BallHandler.Start has centred it, the ball is moved beside the edge.
 		Host.Run(1);
-		ball.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(80, 450, 0)) + new Vector3(0, 0, -1.5f);
+		ball.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(x, y, 0)) + new Vector3(0, 0, -1.5f);
 		Wait(1);
-		Assert.Equal("Grapes.png", At(3, 0));
+		Assert.Equal("Grapes.png", At(gridRow, gridCol));
 		Assert.NotNull(Fruit.getBallFruit());
 	}
 
