@@ -104,7 +104,7 @@ public static class Host
 			PlayerPrefs.SetInt("year", saved.Year);
 			PlayerPrefs.SetInt("month", saved.Month);
 			PlayerPrefs.SetInt("day", saved.Day);
-			PlayerPrefs.SetInt("hour", int.Parse(saved.ToString("hh")));
+			PlayerPrefs.SetInt("hour", saved.Hour);
 			PlayerPrefs.SetInt("min", saved.Minute);
 		}
 		foreach (string key in new string[] { "NextHoneyTime", "VideoAdTime" })

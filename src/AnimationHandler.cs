@@ -94,7 +94,7 @@ public class AnimationHandler : MonoBehaviour
             miCreateBallFruit = 2;
         } else if (animation == 5) {
             _array.Clear();
-            miCount = 1;
+            miCount = 0;
             string str = PlayerPrefs.GetString ("playMode");
             // Outside Arcade, every fifth level leaves to WorldScene before the level counter
             // advances.
@@ -376,7 +376,7 @@ public class AnimationHandler : MonoBehaviour
         }
         // Tapping a power fruit before the current fruit is thrown (no Rigidbody yet) gives the
         // preview the tapped name. The current fruit is rebuilt as the next fruit, and the
-        // sequence steps back one.
+        // sequence steps back one. Arcade has no preview, so there a tap changes nothing.
         if(Input.GetMouseButtonDown(0) && Input.touchCount <= 1){
 			GameObject drag = _manager.getBallFruit();         
             if (drag && !drag.GetComponent<Rigidbody>()) {
@@ -384,7 +384,7 @@ public class AnimationHandler : MonoBehaviour
                 Ray ray = _cam.ScreenPointToRay(Input.mousePosition);
                 if (Physics.Raycast(ray, out hit, Mathf.Infinity)) {
                     GameObject hitObj = hit.collider.gameObject;
-                    if(hitObj.tag == "powerFruit"){
+                    if(hitObj.tag == "powerFruit" && _manager.getNextFruit()){
                         // A chainHook tap is ignored unless isHooneyOnString is true.
                         if (hitObj.name == "chainHook.png" && !_manager.isHooneyOnString()) {
                             return;

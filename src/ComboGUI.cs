@@ -56,8 +56,7 @@ public class ComboGUI : MonoBehaviour
 			_EndScale.x *= mfResMultiplier;
 		}
 
-		// Any running animation is stopped first; when an animation holder exists this also
-		// destroys this popup.
+		// Any running animation is stopped first.
 		stopAllActions();
 		if(_FadeOut) {
 			_StartColor = new Color(0.5f,0.5f,0.5f, 1f);
@@ -236,18 +235,17 @@ public class ComboGUI : MonoBehaviour
 	public void beginAnimationFinished()
 	{
 		stopAllActions();
+		Destroy(this.gameObject);
 	}
 
 	/// <summary>
-	/// Destroying the holder ends its actions, and the popup itself is destroyed with it; with no
-	/// holder nothing happens.
+	/// Destroying the holder ends its actions; with no holder nothing happens.
 	/// </summary>
 	public void stopAllActions()
 	{
 		if(mAnimObj != null) {
 			Destroy(mAnimObj);
 			mAnimObj = null;
-			Destroy(this.gameObject);
 		}
 	}
 }

@@ -336,7 +336,7 @@ public class FriutManager : MonoBehaviour
         // supports the incoming ball. Column 0 and 1 always report false.
         if (col - 2 >= 0)
         {
-            if ((marrObjects[row + 1, col - 2]) || (marrObjects[row + 1, col + 2]))
+            if ((marrObjects[row + 1, col - 1]) || (marrObjects[row + 1, col + 1]))
             {
                 return true;
             }
@@ -540,7 +540,7 @@ public class FriutManager : MonoBehaviour
                     {
                         tempiColNo = tempiColNo - 2;
                     }
-                    else if ((tempiColNo - 1 >= 0) && !marrObjects[ball - 1, tempiColNo - 1])
+                    else if ((tempiColNo - 1 >= 0) && (ball - 1 >= 0) && !marrObjects[ball - 1, tempiColNo - 1])
                     {
                         ball = ball - 1;
                         tempiColNo = tempiColNo - 1;
@@ -552,7 +552,7 @@ public class FriutManager : MonoBehaviour
                     {
                         tempiColNo = tempiColNo + 2;
                     }
-                    else if ((tempiColNo + 1 < _iTotalColoumn) && !marrObjects[ball - 1, tempiColNo + 1])
+                    else if ((tempiColNo + 1 < _iTotalColoumn) && (ball - 1 >= 0) && !marrObjects[ball - 1, tempiColNo + 1])
                     {
                         ball = ball - 1;
                         tempiColNo = tempiColNo + 1;
@@ -750,7 +750,7 @@ public class FriutManager : MonoBehaviour
             	}
         	}
 		}
-		if(row + 2 < _iTotalRow && row + 2 >=0 && coloumn > 0)
+		if(row + 2 < _iTotalRow && row + 2 >=0 && coloumn >= 0)
 		{
         	if (!marrBool[row + 2, coloumn])
         	{
@@ -1483,10 +1483,10 @@ public class FriutManager : MonoBehaviour
             }
         }
         // Falling fruit is scored and removed once it reaches a tag "0" object or leaves the
-        // screen on the left, right or bottom. Only columns below _iTotalColoumn are checked here.
+        // screen on the left, right or bottom.
         for (int i = 0; i <= miRowMax; i++)
         {
-            for (int j = 0; j < _iTotalColoumn; j++)
+            for (int j = 0; j <= _iTotalColoumn; j++)
             {
                 if (marrObjFall[i, j])
                 {
@@ -2264,53 +2264,52 @@ public class FriutManager : MonoBehaviour
             PlayerPrefs.SetInt("Honey_5_Got", 1);
             mobjGuiHandler.setAchiveMent("7");
         }
-        // Strict > is used for honey and fruit totals, so a total that stops exactly at the cap
-        // does not unlock.
-        if ((tempH > 200) && (PlayerPrefs.GetInt("total_200_HoneyGot") == 0))
+        if ((tempH >= 200) && (PlayerPrefs.GetInt("total_200_HoneyGot") == 0))
         {
             PlayerPrefs.SetInt("total_200_HoneyGot", 1);
             mobjGuiHandler.setAchiveMent("8");
         }
-        if ((tempMango > 2000) && (PlayerPrefs.GetInt("total_2000_MangoGot") == 0))
+        if ((tempMango >= 2000) && (PlayerPrefs.GetInt("total_2000_MangoGot") == 0))
         {
             PlayerPrefs.SetInt("total_2000_MangoGot", 1);
             mobjGuiHandler.setAchiveMent("14");
         }
-        if ((tempOrange > 2000) && (PlayerPrefs.GetInt("total_2000_OrangeGot") == 0))
+        if ((tempOrange >= 2000) && (PlayerPrefs.GetInt("total_2000_OrangeGot") == 0))
         {
             PlayerPrefs.SetInt("total_2000_OrangeGot", 1);
             mobjGuiHandler.setAchiveMent("9");
         }
-        if ((tempLeman > 2000) && (PlayerPrefs.GetInt("total_2000_LemanGot") == 0))
+        if ((tempLeman >= 2000) && (PlayerPrefs.GetInt("total_2000_LemanGot") == 0))
         {
             PlayerPrefs.SetInt("total_2000_LemanGot", 1);
             mobjGuiHandler.setAchiveMent("10");
         }
-        if ((tempApple > 2000) && (PlayerPrefs.GetInt("total_2000_AppleGot") == 0))
+        if ((tempApple >= 2000) && (PlayerPrefs.GetInt("total_2000_AppleGot") == 0))
         {
             PlayerPrefs.SetInt("total_2000_AppleGot", 1);
             mobjGuiHandler.setAchiveMent("11");
         }
-        if ((tempWoodApple > 2000) && (PlayerPrefs.GetInt("total_2000_WoodAppleGot") == 0))
+        if ((tempWoodApple >= 2000) && (PlayerPrefs.GetInt("total_2000_WoodAppleGot") == 0))
         {
             PlayerPrefs.SetInt("total_2000_WoodAppleGot", 1);
             mobjGuiHandler.setAchiveMent("12");
         }
-        if ((tempGrapes > 2000) && (PlayerPrefs.GetInt("total_2000_GrapesGot") == 0))
+        if ((tempGrapes >= 2000) && (PlayerPrefs.GetInt("total_2000_GrapesGot") == 0))
         {
             PlayerPrefs.SetInt("total_2000_GrapesGot", 1);
             mobjGuiHandler.setAchiveMent("13");
         }
 
         // The per-session sum leaves out honey. Only the lifetime check adds the stored
-        // TotalFritSlash.
+        // TotalFritSlash, which then keeps the new total.
         int sum = miGrapes + miTomato + miWoodapple + miLeman + miOrange + miMango + miApple;
-        if (sum >= 100 && PlayerPrefs.GetInt("slah_1000_Fruit") == 0)
+        if (sum >= 1000 && PlayerPrefs.GetInt("slah_1000_Fruit") == 0)
         {
             PlayerPrefs.SetInt("slah_1000_Fruit", 1);
             mobjGuiHandler.setAchiveMent("15");
         }
         sum += PlayerPrefs.GetInt("TotalFritSlash");
+        PlayerPrefs.SetInt("TotalFritSlash", sum);
         if (sum >= 100000 && PlayerPrefs.GetInt("Total_100000_Slash") == 0)
         {
             PlayerPrefs.SetInt("Total_100000_Slash", 1);

@@ -80,7 +80,7 @@ public class GuiHandler : MonoBehaviour
 		int year = int.Parse (DateTime.Now.ToString ("yyyy"));
 		int month = int.Parse (DateTime.Now.ToString ("MM"));
 		int day = int.Parse (DateTime.Now.ToString ("dd"));
-		int hour = int.Parse (DateTime.Now.ToString ("hh"));
+		int hour = int.Parse (DateTime.Now.ToString ("HH"));
 		int min = int.Parse (DateTime.Now.ToString ("mm"));
 		
 		int syear = PlayerPrefs.GetInt("year");
@@ -95,7 +95,7 @@ public class GuiHandler : MonoBehaviour
 			return;
 		}
 		
-		if (year > syear || month > smonth || day > sday || hour > shour || (min - smin) >= 30) {
+		if (new DateTime (year, month, day, hour, min, 0) >= new DateTime (syear, smonth, sday, shour, smin, 0).AddMinutes (30)) {
 			int currentLifeRemain = PlayerPrefs.GetInt ("lifeRemain");
 			if (currentLifeRemain < 3) {
 				// Lives below 3 gain 3, so 2 becomes 5; 3 or more are left unchanged.
@@ -114,7 +114,7 @@ public class GuiHandler : MonoBehaviour
 		int year = int.Parse (DateTime.Now.ToString ("yyyy"));
 		int month = int.Parse (DateTime.Now.ToString ("MM"));
 		int day = int.Parse (DateTime.Now.ToString ("dd"));
-		int hour = int.Parse (DateTime.Now.ToString ("hh"));
+		int hour = int.Parse (DateTime.Now.ToString ("HH"));
 		int min = int.Parse (DateTime.Now.ToString ("mm"));
 		
 		PlayerPrefs.SetInt ("year", year);
@@ -136,7 +136,7 @@ public class GuiHandler : MonoBehaviour
 			int year = int.Parse (DateTime.Now.ToString ("yyyy"));
 			int month = int.Parse (DateTime.Now.ToString ("MM"));
 			int day = int.Parse (DateTime.Now.ToString ("dd"));
-			int hour = int.Parse (DateTime.Now.ToString ("hh"));
+			int hour = int.Parse (DateTime.Now.ToString ("HH"));
 			int min = int.Parse (DateTime.Now.ToString ("mm"));
 
 			PlayerPrefs.SetInt ("year", year);
@@ -420,13 +420,15 @@ public class GuiHandler : MonoBehaviour
 
 	    // At 15 presses per window the button is disabled; the 15th press itself disables it.
 	    if(presscount >= 15){
-			GameObject.FindGameObjectWithTag ("VideoBtn").GetComponent<GUIItemButton>().setDisabled(true);
+			if (GameObject.FindGameObjectWithTag ("VideoBtn") != null) {
+				GameObject.FindGameObjectWithTag ("VideoBtn").GetComponent<GUIItemButton>().setDisabled(true);
+			}
 				}else {
 			presscount++;
 			// The stored count is incremented from its own saved value, not copied from
 			// presscount.
 			PlayerPrefs.SetInt("AdPressCount", PlayerPrefs.GetInt("AdPressCount")+1);
-			if(presscount == 15){
+			if(presscount == 15 && GameObject.FindGameObjectWithTag ("VideoBtn") != null){
 				GameObject.FindGameObjectWithTag ("VideoBtn").GetComponent<GUIItemButton>().setDisabled(true);
 			}
 			

@@ -21,7 +21,7 @@ private bool mbBegin = false;
 	        }
 		// Only x and y are interpolated; z is kept from the moved object so its depth never
 		// changes.
-		mvStart = new Vector2(gameObject.transform.position.x , gameObject.transform.position.y);
+		mvStart = new Vector2(_clientObject.transform.position.x , _clientObject.transform.position.y);
 		 mfRate = 1.0f / _time;
 	}
 	
@@ -38,7 +38,7 @@ private bool mbBegin = false;
 	        {
 	           _clientObject = gameObject;
 	        }
-		mvStart = new Vector2(gameObject.transform.position.x , gameObject.transform.position.y);
+		mvStart = new Vector2(_clientObject.transform.position.x , _clientObject.transform.position.y);
 		 mfRate = 1.0f / _time;
 		 mbBegin = true;
 	}

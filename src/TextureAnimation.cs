@@ -45,8 +45,8 @@ public class TextureAnimation : MonoBehaviour {
 		{
 			miTexCount ++;
 
-			// Texture indices cycle from 1 to _iNumberofTextures - 1.
-			if(miTexCount >= _iNumberofTextures)
+			// Texture indices cycle from 1 to _iNumberofTextures.
+			if(miTexCount > _iNumberofTextures)
 				miTexCount = 1;
 
             GetComponent<GUITexture>().texture = (Texture2D)Resources.Load(_sPath + _sImageName + miTexCount);

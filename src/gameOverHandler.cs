@@ -156,6 +156,7 @@ public class gameOverHandler : GUIItemsManager {
 		string previousScreen = PlayerPrefs.GetString("GuiScreen");
 		if(previousScreen == "EnergyShop" || previousScreen == "CashShop" || previousScreen == "helpPopUp")
 		{
+			mfXp = PlayerPrefs.GetFloat("Xp") ;
 			return;	
 		}
 		
@@ -208,6 +209,10 @@ public class gameOverHandler : GUIItemsManager {
 		string previousScreen = PlayerPrefs.GetString("GuiScreen");
 		if(previousScreen == "EnergyShop" || previousScreen == "CashShop" || previousScreen == "helpPopUp")
 		{
+			if(objCount == 5)
+			{
+				UpdateTopBar();
+			}
 			return;	
 		}
 		if(objCount < 5)
@@ -327,6 +332,8 @@ public class gameOverHandler : GUIItemsManager {
 	}
 	private void destroyObject()
 	{
+		// The reward animation ends with its effects.
+		miObjCount = 6;
 		for(int i = 0 ; i < mobjArr.Count ; i ++)
 		{
 			var obj = mobjArr[i];

@@ -105,12 +105,16 @@ public class levelUpHandler : GUIItemsManager
 						levelUp.GetComponent<GUIText>().text = llevelStr;
 		}
 		
-		// Coming back from a shop or help screen must not replay the animation; setRewards skips
-		// the grant for the same screens.
+		// Coming back from a shop or help screen must not replay the animation, only refresh the
+		// top bar; setRewards skips the grant for the same screens.
 		string screen = PlayerPrefs.GetString("GuiScreen");
 		if(screen!="EnergyShop" && screen!="CashShop" && screen!="helpPopUp")
 		{
 			StartCoroutine("RewardsAnimation");
+		}
+		else
+		{
+			UpdateTopBar();
 		}
 	}
 	
@@ -331,11 +335,12 @@ public class levelUpHandler : GUIItemsManager
 	}
 	
 	/// <summary>
-	/// Removes the animation objects. It also covers a skip pressed before the coroutine finishes,
-	/// though effects spawned after this call are not tracked for removal.
+	/// Stops the reward animation and removes its objects, so a skip pressed before the coroutine
+	/// finishes leaves none behind.
 	/// </summary>
 	void destroyObject()
 	{
+		StopCoroutine("RewardsAnimation");
 		for(int i =0;i<mobjArr.Count;i++)
 		{
 			GameObject gameObj = mobjArr[i];

@@ -626,7 +626,7 @@ public class mainMenuBtnHandlerSecond : GUIItemsManager
         {
             mbPowerThird = false;
             Destroy(mobjPower3.gameObject);
-            mobjPower1 = null;
+            mobjPower3 = null;
         }
         if (mobjPower4)
         {
@@ -1227,6 +1227,8 @@ public class mainMenuBtnHandlerSecond : GUIItemsManager
             {
                 ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.RateApplication, string.Empty, OnRateComplete);
             }
+            // The life icon is shown again when the press keeps this screen open.
+            lifeBarMenu.SetActive(meState == eGUI_ITEMS_MANAGER_STATE.Settled);
         }
 		
     }
@@ -1244,6 +1246,7 @@ public class mainMenuBtnHandlerSecond : GUIItemsManager
             int tempLife = PlayerPrefs.GetInt("lifeRemain");
             tempLife = tempLife + 10;
             PlayerPrefs.SetInt("lifeRemain", tempLife);
+            _objLifeRemain.GetComponent<GUIText>().text = "" + tempLife;
 
             if (GameObject.Find("btnRateApp") != null)
             {

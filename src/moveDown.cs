@@ -18,7 +18,7 @@ private bool mbBegin = false;
         {
            _clientObject = gameObject;
         }
-		mvStart = new Vector2(gameObject.transform.position.x , gameObject.transform.position.y);
+		mvStart = new Vector2(_clientObject.transform.position.x , _clientObject.transform.position.y);
 		 mfRate = 1.0f / _time;
 	}
 	
@@ -35,8 +35,9 @@ private bool mbBegin = false;
         {
            _clientObject = gameObject;
         }
-		mvStart = new Vector2(gameObject.transform.position.x , gameObject.transform.position.y);
+		mvStart = new Vector2(_clientObject.transform.position.x , _clientObject.transform.position.y);
 		 mfRate = 1.0f / _time;
+		 mfCompletion = 0;
 		 mbBegin = true;
 	}
 	

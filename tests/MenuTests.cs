@@ -299,9 +299,9 @@ public class MenuTests : GameTest
 	{
 		Wait(1);
 		PlayerPrefs.SetInt("lifeRemain", lives);
-		// The game compares 12-hour clock fields: under 30 stays in the hour; at 1:00-1:29 only a day counts.
+		// Where the clock allows, the time away runs from the last twelve o'clock, or under half an hour across the hour.
 		DateTime now = DateTime.Now;
-		int minutes = !halfHour ? Math.Min(29, now.Minute) : now.Hour % 12 == 1 && now.Minute < 30 ? 24 * 60 : 30;
+		int minutes = halfHour ? (now.Hour % 12 == 0 ? 30 : now.Hour % 12 * 60) : Math.Min(29, now.Minute + 1);
 		Host.Away(minutes);
 		Assert.Equal(after, PlayerPrefs.GetInt("lifeRemain"));
 	}

@@ -123,6 +123,48 @@ public class PartsTests : GameTest
 		Assert.Equal(0.02f, bar.transform.localScale.y, 5);
 	}
 
+	// A pop-up reaches its end and is then destroyed: with no tween at once, begun again after its delay.
+	[Theory]
+	[InlineData(EaseActionType.EaseNone, false)]
+	[InlineData(EaseActionType.EaseNormal, true)]
+	public void PopUpEndsAtItsEndAndIsDestroyed(EaseActionType actionType, bool begunAgain)
+	{
+		GameObject popup = new GameObject("popup");
+		popup.AddComponent<GUITexture>();
+		ComboGUI combo = popup.AddComponent<ComboGUI>();
+		combo._actionType = actionType;
+		combo._EndPos = new Vector3(0.5f, 0.8f, 0);
+		combo._InitialStartDelay = 0.2f;
+		combo._duration = 0.5f;
+		Host.Run(1);
+		if (begunAgain)
+		{
+			combo.beginAnimationWithCallBack();
+			Wait(0.5f);
+			Assert.True(popup);
+			Assert.InRange(popup.transform.position.y, 0.1f, 0.7f);
+		}
+		Wait(0.5f);
+		Assert.Equal(0.8f, popup.transform.position.y, 4);
+		Assert.False(popup);
+	}
+
+	// The piece moved is the client object, from where it stands.
+	[Theory]
+	[InlineData(typeof(moveDown))]
+	[InlineData(typeof(MoveToScr))]
+	public void MoverMovesItsClientFromItsOwnPosition(Type mover)
+	{
+		GameObject client = new GameObject("client");
+		client.transform.position = new Vector3(2, 0, 1);
+		dynamic move = new GameObject("mover").AddComponent(mover);
+		move._clientObject = client;
+		move._end = new Vector2(4, 0);
+		move.beginMove();
+		Wait(0.5f);
+		Assert.Equal(3f, client.transform.position.x, 1);
+	}
+
 	static CCallFunc Call(GameObject holder, CCallFunc.callBack callBack)
 	{
 		CCallFunc call = holder.AddComponent<CCallFunc>();

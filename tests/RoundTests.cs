@@ -280,6 +280,16 @@ public class RoundTests : GameTest
 	}
 
 	// The ball touches a coconut on its edge side and the taken edge cell; it replaces the edge fruit.
+	// Grapes thrown, then moved to a screen point once BallHandler.Start has centred them.
+	void ThrowFrom(int x, int y)
+	{
+		Throw("Grapes.png");
+		GameObject ball = Fruit.getBallFruit();
+		Host.Run(1);
+		ball.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(x, y, 0)) + new Vector3(0, 0, -1.5f);
+		Wait(1);
+	}
+
 	[Theory]
 	[InlineData(0, -1, 0, 80, 450, 3, 0)]
 	[InlineData(1, 0, 4, 560, 570, 4, 9)]
@@ -288,14 +298,32 @@ public class RoundTests : GameTest
 		ClearBoard();
 		Support(supportFrom, 6, col);
 		Put(2, row, col);
-		Throw("Grapes.png");
-		GameObject ball = Fruit.getBallFruit();
-		// After BallHandler.Start has centred it, the ball is moved beside the edge.
-		Host.Run(1);
-		ball.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(x, y, 0)) + new Vector3(0, 0, -1.5f);
-		Wait(1);
+		ThrowFrom(x, y);
 		Assert.Equal("Grapes.png", At(gridRow, gridCol));
 		Assert.NotNull(Fruit.getBallFruit());
+	}
+
+	// In the bottom row the grapes stick left of grapes; their cell and the one beside are taken, and no row is below.
+	[Fact]
+	public void FruitThatHitsTheBottomRowTakesTheTakenCell()
+	{
+		ClearBoard();
+		Put(2, -4, 0);
+		Put(6, -4, 1);
+		Put(4, -4, 2);
+		ThrowFrom(330, 58);
+		Assert.Equal("Grapes.png", At(0, 3));
+	}
+
+	// A ball that grazes a fruit in its row sticks beside it where a fruit hangs diagonally above.
+	[Fact]
+	public void GrazingBallSticksUnderAFruitAbove()
+	{
+		ClearBoard();
+		Put(6, 0, 2);
+		Put(8, 1, 4);
+		ThrowFrom(424, 400);
+		Assert.Equal("Grapes.png", At(4, 7));
 	}
 
 	[Fact]
@@ -472,8 +500,11 @@ public class RoundTests : GameTest
 		Assert.False(Gui._gamePlay.activeSelf);
 	}
 
-	[Fact]
-	public void FullXpBarIsCappedAndSkipLevelsUpWithRewards()
+	// Help and back first: the game over screen comes back with the buttons answering.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void FullXpBarIsCappedAndSkipLevelsUpWithRewards(bool viaHelp)
 	{
 		PlayerPrefs.SetFloat("Xp", 0.98f);
 		ClearBoard();
@@ -481,6 +512,13 @@ public class RoundTests : GameTest
 		ToGameOver();
 		Assert.Equal(1f, PlayerPrefs.GetFloat("Xp"));
 		int coins = PlayerPrefs.GetInt("moneyRemain");
+		if (viaHelp)
+		{
+			Click("HelpBtn");
+			Wait(1);
+			Click("BackBtn");
+			ToGameOver();
+		}
 		Click("GameOverSkipBtn");
 		Wait(2);
 		Assert.Equal("levelUpPopUp", Screen());

@@ -219,8 +219,8 @@ public class ShopTests : GameTest
 
 	[Theory]
 	[InlineData("TotalFritSlash", 100000, "16")]
-	[InlineData("totalMango", 2001, "14")]
-	[InlineData("totalHoney", 201, "8")]
+	[InlineData("totalMango", 2000, "14")]
+	[InlineData("totalHoney", 200, "8")]
 	public void RoundEndSendsAnAchievementOnce(string total, int value, string id)
 	{
 		PlayerPrefs.SetInt(total, value);

@@ -70,6 +70,12 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, (IEnumerator)Engine.Invoke(this, methodName, null), methodName);
 		}
 
+		// Ends the coroutines this behaviour started by that method name.
+		public void StopCoroutine(string methodName)
+		{
+			Engine.slstCoroutines.ForEach(co => co.mbDone |= co.mobjOwner == this && co.msMethod == methodName);
+		}
+
 		public static void print(object message)
 		{
 			Debug.Log(message);

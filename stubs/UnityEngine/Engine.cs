@@ -266,6 +266,7 @@ namespace UnityEngine
 			}
 			Coroutine co = new Coroutine();
 			co.mobjOwner = mb;
+			co.msMethod = sMethod;
 			co.mstkRoutines.Push(routine);
 			slstCoroutines.Add(co);
 			Resume(co);

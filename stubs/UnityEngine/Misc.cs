@@ -151,6 +151,7 @@ namespace UnityEngine
 	public sealed class Coroutine
 	{
 		internal MonoBehaviour mobjOwner;
+		internal string msMethod;
 		internal readonly Stack<IEnumerator> mstkRoutines = new Stack<IEnumerator>();
 		internal float mfResumeTime;
 		internal Coroutine mobjWaitFor;
