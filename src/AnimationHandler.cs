@@ -32,7 +32,7 @@ public class AnimationHandler : MonoBehaviour
     int miCount = 0;
     int miAnimation = 0;
 
-    float miWaitingCount = 0;
+    float mfWaitingCount = 0;
     bool mbWaiting = true;
     bool mbAnimation = false;
 
@@ -95,20 +95,20 @@ public class AnimationHandler : MonoBehaviour
         } else if (animation == 5) {
             _array.Clear();
             miCount = 0;
-            string str = PlayerPrefs.GetString ("playMode");
+            string playMode = PlayerPrefs.GetString ("playMode");
             // Outside Arcade, every fifth level leaves to WorldScene before the level counter
             // advances.
-            if ((_xmlCsharp._iLevel % 5) == 0 && str != "Arcade") {
+            if ((_xmlCsharp._iLevel % 5) == 0 && playMode != "Arcade") {
                 Application.LoadLevel ("WorldScene");
                 return;
             }
-            if (str != "Arcade") {
+            if (playMode != "Arcade") {
                 _xmlCsharp._iLevel++;
             }
             _xmlCsharp.Parse (7);
             _manager._bGenerateObsFruit = true;
             // In Arcade, no new fruit is spawned while one is still held.
-            if (str == "Arcade" && _manager.getBallFruit ()) {
+            if (playMode == "Arcade" && _manager.getBallFruit ()) {
                 mbCreateFruit = false;
             } else {
                 mbCreateFruit = true;
@@ -132,8 +132,8 @@ public class AnimationHandler : MonoBehaviour
     /// </summary>
     string getString()
     {
-        string str = PlayerPrefs.GetString ("playMode");
-        if (str != "Arcade") {
+        string playMode = PlayerPrefs.GetString ("playMode");
+        if (playMode != "Arcade") {
             miCount++;
             if (miCount > _array.Count) {
                 miCount = 1;
@@ -198,26 +198,26 @@ public class AnimationHandler : MonoBehaviour
     void  Update()
     {
         if (mbWaiting) {
-            miWaitingCount += Time.deltaTime;
+            mfWaitingCount += Time.deltaTime;
             // Once a Waiting or Win cycle has run 2.5 s it is cleared. Switching 6 to 7 makes the
             // Idle check below replay Idle.
-            if (miWaitingCount > 2.5f && mbAnimation) {
+            if (mfWaitingCount > 2.5f && mbAnimation) {
                 mbAnimation = false;
-                miWaitingCount = 0f;
+                mfWaitingCount = 0f;
             }
             // After 5 s with no animation, the bear plays Waiting and the held fruit shrinks by
             // 0.05 on x and y.
-            if (miWaitingCount > 5f && !mbAnimation) {
+            if (mfWaitingCount > 5f && !mbAnimation) {
                 if (miAnimation == 6) {
                     miAnimation = 7;
                 }
                 mbAnimation = true;
-                miWaitingCount = 0f;
+                mfWaitingCount = 0f;
                 _bearObj.GetComponent<Animation>() ["Waiting"].speed = 1.7f;
                 _bearObj.GetComponent<Animation>().CrossFade ("Waiting");
-                GameObject game = _manager.getBallFruit ();
-                if (game) {
-                    _manager.scaleBallFruit (new Vector3 (game.transform.localScale.x - 0.05f, game.transform.localScale.y - 0.05f, game.transform.localScale.z), 0, 0.4f);
+                GameObject ballFruit = _manager.getBallFruit ();
+                if (ballFruit) {
+                    _manager.scaleBallFruit (new Vector3 (ballFruit.transform.localScale.x - 0.05f, ballFruit.transform.localScale.y - 0.05f, ballFruit.transform.localScale.z), 0, 0.4f);
                 }
             }
         }
@@ -232,7 +232,7 @@ public class AnimationHandler : MonoBehaviour
             mbCreateFruit = false;
             // The delay counts 60ths of a second: 85 gives about 1.42 s for the first fruit, 2
             // gives about 0.033 s.
-            GetComponent<CustomTimer> ()._duration = (float)miCreateBallFruit / 60f;
+            GetComponent<CustomTimer> ()._duration = miCreateBallFruit / 60f;
             GetComponent<CustomTimer> ().Begin ();
             // Setting the callback after Begin still works, because the timer reads it only in its
             // own Update.
@@ -257,29 +257,29 @@ public class AnimationHandler : MonoBehaviour
         if (Input.GetMouseButtonUp (0) && mbDrag && Input.touchCount == 1 && _bSiftFruits) {
             mbDrag = false;
             mbWaiting = true;
-            miWaitingCount = 0f;
+            mfWaitingCount = 0f;
             _indicator.SetActive (false);
         }
         if (Input.GetMouseButtonUp (0) && mbDrag && Input.touchCount <= 1 && !_bSiftFruits) {//if button up
             _indicator.SetActive (false);
             mbDrag = false;
             mbWaiting = true; 
-            miWaitingCount = 0f;
-            for (int i = 0; i < 7; i++) {
+            mfWaitingCount = 0f;
+            for (int i = 0; i < marrObjects.Length; i++) {
                 if (marrObjects [i] != null) {
                     GameObject.DestroyObject (marrObjects [i]);
                     marrObjects [i] = null;
                 }
             }
 
-            GameObject gameObject = _manager.getBallFruit();
+            GameObject ballFruit = _manager.getBallFruit();
             
             // Without a valid aim from the last drag frame, releasing only cancels the drag.
-            if (!gameObject || !mbRelease) {
+            if (!ballFruit || !mbRelease) {
                 return;
             }
 
-            Vector3 pos1 = gameObject.transform.position;
+            Vector3 pos1 = ballFruit.transform.position;
             Vector3 pos2 = _cam.ScreenToWorldPoint(Input.mousePosition);
             pos2.z = 0f;
             Vector2 dragStart = new Vector2(pos1.x, pos1.y);
@@ -299,13 +299,13 @@ public class AnimationHandler : MonoBehaviour
             _bearObj.GetComponent<Animation>().CrossFade("Throw");
         }
         else if (mbDrag && Input.touchCount <= 1) {  
-            GameObject gameObject = _manager.getBallFruit ();
+            GameObject ballFruit = _manager.getBallFruit ();
             
-            if (!gameObject) {
+            if (!ballFruit) {
                 _indicator.SetActive (false);
                 return;
             }
-            Vector3 pos1 = gameObject.transform.position;
+            Vector3 pos1 = ballFruit.transform.position;
             Vector3 pos2 = _cam.ScreenToWorldPoint(Input.mousePosition);
             pos2.z = 0;
             Vector2 dragStart = new Vector2(pos1.x, pos1.y);
@@ -327,10 +327,10 @@ public class AnimationHandler : MonoBehaviour
                 }
             }
             else {
-                int tmp = 1;
+                int side = 1;
                 // A pointer left of world x 0 mirrors the indicator rotation.
                 if(pos2.x < 0f)
-                    tmp = -1;
+                    side = -1;
                 _indicator.SetActive (true);
                 mbRelease = true;
                 // Pulling straight down from the fruit makes the pull vector point up, so angle is
@@ -339,7 +339,7 @@ public class AnimationHandler : MonoBehaviour
                 float degree = 180f - angle;
                 if(pos2.y > pos1.y)
                     degree = -angle;
-                _indicator.transform.rotation = Quaternion.Euler(_indicator.transform.rotation.x, _indicator.transform.rotation.y , degree*tmp);
+                _indicator.transform.rotation = Quaternion.Euler(_indicator.transform.rotation.x, _indicator.transform.rotation.y , degree*side);
                 // Folds a negative degree to positive and mirrors x, so the buckets below read
                 // both sides alike: 0–12 middle, 12–36 Left/right, 36–60 Corner. A degree of 60 or
                 // more changes no pose.
@@ -395,7 +395,6 @@ public class AnimationHandler : MonoBehaviour
                         string name = drag.name;
                         drag.GetComponent<SpriteData>().removeSprite();
                         UnityEngine.Object.Destroy(drag);
-                        drag = null;
                         _manager.createNextBallFruit(name, "nextFruit");
                     }
                 }
@@ -406,45 +405,44 @@ public class AnimationHandler : MonoBehaviour
     public void setDanceAnimation()
     {
         _indicator.SetActive (false);
-        GameObject gameObject = _manager.getBallFruit();
-        if (gameObject) {
-            gameObject.GetComponent<SpriteData>().removeSprite();
-            UnityEngine.Object.Destroy(gameObject);
-            gameObject = null;
+        GameObject ballFruit = _manager.getBallFruit();
+        if (ballFruit) {
+            ballFruit.GetComponent<SpriteData>().removeSprite();
+            UnityEngine.Object.Destroy(ballFruit);
         }
-        int num = _manager.getScore();
-        int @int = PlayerPrefs.GetInt("HighScore");
+        int score = _manager.getScore();
+        int highScore = PlayerPrefs.GetInt("HighScore");
         // A new high score takes precedence over the score bands. Below 7000 plays Fail, then
         // 7000, 15000 and 25000 step up the dance. Sound plays only when the sound pref is 0.
-        if (num > @int) {
+        if (score > highScore) {
             _bearObj.GetComponent<Animation>()["DanceHighScore"].speed = 0.9f;
             _bearObj.GetComponent<Animation>().CrossFade("DanceHighScore");
             if (PlayerPrefs.GetInt("sound") == 0) {
                 Camera.main.transform.GetComponent<AudioSource>().clip = mobjGuiHandler._audioEffect [8];
                 Camera.main.transform.GetComponent<AudioSource>().Play();
             }
-        } else if (num < 7000) {
+        } else if (score < 7000) {
             _bearObj.GetComponent<Animation>()["Fail"].speed = 0.9f;
             _bearObj.GetComponent<Animation>().CrossFade("Fail");
             if (PlayerPrefs.GetInt("sound") == 0) {
                 Camera.main.transform.GetComponent<AudioSource>().clip = mobjGuiHandler._audioEffect [3];
                 Camera.main.transform.GetComponent<AudioSource>().Play();
             }
-        } else if (num >= 7000 && num < 15000) {
+        } else if (score >= 7000 && score < 15000) {
             _bearObj.GetComponent<Animation>()["DanceMedium"].speed = 0.9f;
             _bearObj.GetComponent<Animation>().CrossFade("DanceMedium");
             if (PlayerPrefs.GetInt("sound") == 0) {
                 Camera.main.transform.GetComponent<AudioSource>().clip = mobjGuiHandler._audioEffect [3];
                 Camera.main.transform.GetComponent<AudioSource>().Play();
             }
-        } else if (num >= 15000 && num < 25000) {
+        } else if (score >= 15000 && score < 25000) {
             _bearObj.GetComponent<Animation>() ["DanceHigh"].speed = 0.9f;
             _bearObj.GetComponent<Animation>().CrossFade ("DanceHigh");
             if (PlayerPrefs.GetInt ("sound") == 0) {
                 Camera.main.transform.GetComponent<AudioSource> ().clip = mobjGuiHandler._audioEffect [7];
                 Camera.main.transform.GetComponent<AudioSource> ().Play ();
             }
-        } else if (num >= 25000) {
+        } else if (score >= 25000) {
             _bearObj.GetComponent<Animation>() ["Dance"].speed = 0.9f;
             _bearObj.GetComponent<Animation>().CrossFade ("Dance");
             if (PlayerPrefs.GetInt ("sound") == 0) {
@@ -467,7 +465,7 @@ public class AnimationHandler : MonoBehaviour
         miCount = 0;
         miAnimation = 0;
         mbWaiting = true;
-        miWaitingCount = 0f;
+        mfWaitingCount = 0f;
         mbAnimation = false;
         _array.Clear ();
         _arrPower.Clear ();

@@ -53,9 +53,9 @@ public class FriutManager : MonoBehaviour
 
     public float _xShift;
     public float _yShift;
-    private float miTileWidth;
+    private float mfTileWidth;
    
-    private float miTileHeight;
+    private float mfTileHeight;
     private GameObject mobjballFruit = null;
     private GameObject mobjNextFruit = null;
     private GameObject[,] marrObjects = null;
@@ -112,9 +112,9 @@ public class FriutManager : MonoBehaviour
         // Tile size comes from the screen width alone. Height is width × 1.8181818, so with 640 px
         // and 10 columns a tile is 64 × about 116.4 px. A 1136 px screen then gives (int)(1136 /
         // 116.4) = 9 rows.
-        miTileWidth = (float)Screen.width / (float)_iTotalColoumn;
-		miTileHeight = 1.8181818f  * miTileWidth;
-        _iTotalRow = (int)((float)Screen.height / miTileHeight);
+        mfTileWidth = (float)Screen.width / (float)_iTotalColoumn;
+		mfTileHeight = 1.8181818f  * mfTileWidth;
+        _iTotalRow = (int)(Screen.height / mfTileHeight);
         // Rows below this shift are the part of the grid the player can see. Obstacle rows are
         // offset by it when they are placed.
         _iRowSift = _iTotalRow - _irowVisible;
@@ -144,11 +144,11 @@ public class FriutManager : MonoBehaviour
             Destroy(mobjNextFruit);
             mobjNextFruit = null;
         }
-        mobjNextFruit = (GameObject)Instantiate(_nextFruit as GameObject);
+        mobjNextFruit = (GameObject)Instantiate(_nextFruit);
         SpriteData s = mobjNextFruit.GetComponent<SpriteData>();
         s.mSpriteFrameName = name;
-        s.mSpriteManager = _spriteManager.GetComponent<LinkedSpriteManager>() as LinkedSpriteManager;
-        s.mSpriteAtlasDataHandler = _spriteManager.GetComponent<SpriteAtlasDataHandler>() as SpriteAtlasDataHandler;
+        s.mSpriteManager = _spriteManager.GetComponent<LinkedSpriteManager>();
+        s.mSpriteAtlasDataHandler = _spriteManager.GetComponent<SpriteAtlasDataHandler>();
         s.Init();
         mobjNextFruit.name = name;
         mobjNextFruit.tag = fruidId;
@@ -176,8 +176,8 @@ public class FriutManager : MonoBehaviour
         mobjballFruit = Instantiate(_ballFruitPrefeb, mvBearpos, Quaternion.identity) as GameObject;
         SpriteData s = mobjballFruit.GetComponent<SpriteData>();
         s.mSpriteFrameName = name;
-        s.mSpriteManager = _spriteManager.GetComponent<LinkedSpriteManager>() as LinkedSpriteManager;
-        s.mSpriteAtlasDataHandler = _spriteManager.GetComponent<SpriteAtlasDataHandler>() as SpriteAtlasDataHandler;
+        s.mSpriteManager = _spriteManager.GetComponent<LinkedSpriteManager>();
+        s.mSpriteAtlasDataHandler = _spriteManager.GetComponent<SpriteAtlasDataHandler>();
         s.Init();
         mobjballFruit.GetComponent<SphereCollider>().radius = 0.4f;
         mobjballFruit.name = name;
@@ -215,82 +215,82 @@ public class FriutManager : MonoBehaviour
     #region "ball move in 4 fragment"
     public void moveBallFruit(Vector3 pos)
     {
-        MoveToScr m1 = mobjballFruit.GetComponent<MoveToScr>();
+        MoveToScr mover = mobjballFruit.GetComponent<MoveToScr>();
         // miMove is an eight-step sequence. Each call advances one step and moves the ball by a
         // fixed offset. Step 7 returns it to the bear, and step 8 resets the counter and
         // re-enables the collider.
         if (miMove == 1)
         {
-            if (m1 != null)
+            if (mover != null)
             {
                 miMove++;
-                m1._end = new Vector2(pos.x, pos.y);
+                mover._end = new Vector2(pos.x, pos.y);
                 mobjballFruit.transform.position = new Vector3(pos.x, pos.y, pos.z);
-                m1._time = 0.11f;
-                m1.beginMove();
+                mover._time = 0.11f;
+                mover.beginMove();
             }
         }
         else if (miMove == 2)
         {
-            if (m1 != null)
+            if (mover != null)
             {
                 miMove++;
-                m1._end = new Vector2(pos.x + 0.2f, pos.y - 0.7f);
+                mover._end = new Vector2(pos.x + 0.2f, pos.y - 0.7f);
                 mobjballFruit.transform.position = new Vector3(pos.x + 0.2f, pos.y - 0.7f, pos.z);
-                m1._time = 0.11f;
-                m1.beginMove();
+                mover._time = 0.11f;
+                mover.beginMove();
             }
         }
         else if (miMove == 3)
         {
-            if (m1 != null)
+            if (mover != null)
             {
                 miMove++;
-                m1._end = new Vector2(pos.x + 0.42f, pos.y - 0.1f);
+                mover._end = new Vector2(pos.x + 0.42f, pos.y - 0.1f);
                 mobjballFruit.transform.position = new Vector3(pos.x + 0.42f, pos.y - 0.1f, pos.z);
-                m1._time = 0.11f;
-                m1.beginMove();
+                mover._time = 0.11f;
+                mover.beginMove();
             }
         }
         else if (miMove == 4)
         {
-            if (m1 != null)
+            if (mover != null)
             {
                 miMove++;
-                m1._end = new Vector2(pos.x + 0.8f, pos.y - 0.08f);
+                mover._end = new Vector2(pos.x + 0.8f, pos.y - 0.08f);
                 mobjballFruit.transform.position = new Vector3(pos.x + 0.8f, pos.y - 0.08f, mobjballFruit.transform.position.z);
-                m1._time = 0.11f;
-                m1.beginMove();
+                mover._time = 0.11f;
+                mover.beginMove();
             }
         }
         else if (miMove == 5)
         {
-            if (m1 != null)
+            if (mover != null)
             {
                 miMove++;
-                m1._end = new Vector2(pos.x + 0.5f, pos.y + 0.45f);
+                mover._end = new Vector2(pos.x + 0.5f, pos.y + 0.45f);
                 mobjballFruit.transform.position = new Vector3(pos.x + 0.5f, pos.y + 0.45f, mobjballFruit.transform.position.z);
-                m1._time = 0.3f;
-                m1.beginMove();
+                mover._time = 0.3f;
+                mover.beginMove();
             }
         }
         else if (miMove == 6)
         {
-            if (m1 != null)
+            if (mover != null)
             {
                 miMove++;
-                m1._end = new Vector2(pos.x - 0.45f, pos.y - 0.45f);
+                mover._end = new Vector2(pos.x - 0.45f, pos.y - 0.45f);
                 mobjballFruit.transform.position = new Vector3(pos.x - 0.45f, pos.y - 0.45f, mobjballFruit.transform.position.z);
-                m1._time = 0.11f;
-                m1.beginMove();
+                mover._time = 0.11f;
+                mover.beginMove();
             }
         }
         else if (miMove == 7)
         {
             miMove++;
-            m1._end = new Vector2(mvBearpos.x, mvBearpos.y);
-            m1._time = 0.07f;
-            m1.beginMove();
+            mover._end = new Vector2(mvBearpos.x, mvBearpos.y);
+            mover._time = 0.07f;
+            mover.beginMove();
         }
         else if (miMove == 8)
         {
@@ -357,62 +357,62 @@ public class FriutManager : MonoBehaviour
     }
 
     //get object refrence of fruit prefeb based on string value
-    private GameObject getFruitPreFeb(string other)
+    private GameObject getFruitPreFeb(string fruitName)
     {
         // This maps a sprite name to its fruit prefab. Any name not listed returns null.
-        if (other == "Tomato.png")
+        if (fruitName == "Tomato.png")
         {
             return _tomato;
         }
-        else if (other == "Mango.png")
+        else if (fruitName == "Mango.png")
         {
             return _mango;
         }
-        else if (other == "Orange.png")
+        else if (fruitName == "Orange.png")
         {
             return _orange;
         }
-        else if (other == "Grapes.png")
+        else if (fruitName == "Grapes.png")
         {
             return _grapes;
         }
-        else if (other == "Leman.png")
+        else if (fruitName == "Leman.png")
         {
             return _leman;
         }
-        else if (other == "Apple.png")
+        else if (fruitName == "Apple.png")
         {
             return _apple;
         }
-        else if (other == "WoodApple.png")
+        else if (fruitName == "WoodApple.png")
         {
             return _woodApple;
         }
-        else if (other == "Cocanut.png")
+        else if (fruitName == "Cocanut.png")
         {
             return _coconut;
         }
-        else if (other == "Honey.png")
+        else if (fruitName == "Honey.png")
         {
             return _honey;
         }
-        else if (other == "pumpkin.png")
+        else if (fruitName == "pumpkin.png")
         {
             return _pumpkin;
         }
-        else if (other == "timePower.png")
+        else if (fruitName == "timePower.png")
         {
             return _timePower;
         }
-        else if (other == "MultiColor.png")
+        else if (fruitName == "MultiColor.png")
         {
             return _multicolor;
         }
-        else if (other == "slicer.png")
+        else if (fruitName == "slicer.png")
         {
             return _slicer;
         }
-        else if (other == "RowCutter.png")
+        else if (fruitName == "RowCutter.png")
         {
             return _rowCutter;
         }
@@ -448,42 +448,39 @@ public class FriutManager : MonoBehaviour
         {
             if (!other.transform.parent)
                 return;
-            GameObject obj = other.transform.parent.gameObject;
+            GameObject hitFruit = other.transform.parent.gameObject;
             Vector3 vBall = _cam.WorldToScreenPoint(mobjballFruit.transform.position);
-            Vector3 vBallWorld = _cam.WorldToScreenPoint(obj.transform.position);
-            // These names do not match their contents. row holds the column of the struck fruit
-            // and w its row. col holds the column of the flying ball and ball its row. All are
-            // grid indices computed from screen pixels.
-            int row = (int)((vBallWorld.x - _xShift) / miTileWidth);
-            int w = (int)((vBallWorld.y - _yShift) / miTileHeight);
-            int col = (int)((vBall.x - _xShift) / miTileWidth);
-            int ball = (int)((vBall.y - _yShift) / miTileHeight);
-            int tempiColNo = row;
-            int originalRow = w;
+            Vector3 vFruit = _cam.WorldToScreenPoint(hitFruit.transform.position);
+            // Grid cells from screen pixels: the struck fruit's, and the flying ball's.
+            int fruitCol = (int)((vFruit.x - _xShift) / mfTileWidth);
+            int fruitRow = (int)((vFruit.y - _yShift) / mfTileHeight);
+            int ballCol = (int)((vBall.x - _xShift) / mfTileWidth);
+            int ballRow = (int)((vBall.y - _yShift) / mfTileHeight);
+            int tempiColNo = fruitCol;
             // If the ball reads two or more rows below the fruit it hit, it is pulled up to sit
             // directly under that fruit.
-            if (originalRow - ball >= 2)
+            if (fruitRow - ballRow >= 2)
             {
-                if (originalRow > ball)
+                if (fruitRow > ballRow)
                 { 
-                    ball = originalRow - 1;
+                    ballRow = fruitRow - 1;
                 }
             }
             // A ball one row above the struck fruit is only kept there if that cell is already
             // filled. Otherwise it snaps back to the fruit's own row.
-            if (ball > originalRow)
+            if (ballRow > fruitRow)
             {
-                if (ball - originalRow == 1)
+                if (ballRow - fruitRow == 1)
                 {
-                    if (!marrObjects[ball, tempiColNo])
+                    if (!marrObjects[ballRow, tempiColNo])
                     {
-                        ball = originalRow;
+                        ballRow = fruitRow;
                     }
                 }
             }
             // On a different row, the landing cell is one column to the side, because adjacent
             // rows are staggered by 1. Near the left or right edge the side is forced inward.
-            if (ball != originalRow)
+            if (ballRow != fruitRow)
             {
                 if (tempiColNo < 2 * _iColSift + 1)
                 {
@@ -493,7 +490,7 @@ public class FriutManager : MonoBehaviour
                 {
                     tempiColNo = tempiColNo - 1;
                 }
-                else if (vBallWorld.x > vBall.x)
+                else if (vFruit.x > vBall.x)
                 {
                     tempiColNo = tempiColNo - 1;
                 }
@@ -502,17 +499,17 @@ public class FriutManager : MonoBehaviour
                     tempiColNo = tempiColNo + 1;
                 }
             }
-            else if ((tempiColNo <= 2 * _iColSift + 1) && (tempiColNo > col))
+            else if ((tempiColNo <= 2 * _iColSift + 1) && (tempiColNo > ballCol))
             {
                 tempiColNo--;
-                ball--;
+                ballRow--;
             }
-            else if ((tempiColNo >= _iTotalColoumn - (2 * _iColSift + 2)) && (tempiColNo < col))
+            else if ((tempiColNo >= _iTotalColoumn - (2 * _iColSift + 2)) && (tempiColNo < ballCol))
             {
                 tempiColNo++;
-                ball--;
+                ballRow--;
             }
-            else if (vBallWorld.x > vBall.x)
+            else if (vFruit.x > vBall.x)
             {
                 tempiColNo -= 2;
             }
@@ -523,7 +520,7 @@ public class FriutManager : MonoBehaviour
             // This handles a same-row graze that has not touched a wall and has no fruit above to
             // hold it. The ball's velocity is restored and flight continues, so it sticks only
             // where it can be supported. Power balls always stick.
-            if ((w == ball) && (!mobjballFruit.GetComponent<BallHandler>()._bCollidedWithWall) && !(other.name == mobjballFruit.name) && (mobjballFruit.tag != "powerBall") && !isUpperLeftAndRightFruitPresents(ball, tempiColNo))
+            if ((fruitRow == ballRow) && (!mobjballFruit.GetComponent<BallHandler>()._bCollidedWithWall) && !(other.name == mobjballFruit.name) && (mobjballFruit.tag != "powerBall") && !isUpperLeftAndRightFruitPresents(ballRow, tempiColNo))
             {
                 mobjballFruit.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
                 mobjballFruit.GetComponent<Rigidbody>().velocity = new Vector3(mvAppliedVelocity.x, mvAppliedVelocity.y, 0);
@@ -532,89 +529,89 @@ public class FriutManager : MonoBehaviour
             // If the chosen cell is taken, the code tries the free same-row cell on the ball's
             // side first, then the diagonal one row down. A fruit still in the cell after both
             // tries is destroyed and replaced.
-            if (marrObjects[ball, tempiColNo])
+            if (marrObjects[ballRow, tempiColNo])
             {
-                if (vBall.x < vBallWorld.x)
+                if (vBall.x < vFruit.x)
                 {
-                    if ((tempiColNo - 2 >= 0) && !marrObjects[ball, tempiColNo - 2])
+                    if ((tempiColNo - 2 >= 0) && !marrObjects[ballRow, tempiColNo - 2])
                     {
                         tempiColNo = tempiColNo - 2;
                     }
-                    else if ((tempiColNo - 1 >= 0) && (ball - 1 >= 0) && !marrObjects[ball - 1, tempiColNo - 1])
+                    else if ((tempiColNo - 1 >= 0) && (ballRow - 1 >= 0) && !marrObjects[ballRow - 1, tempiColNo - 1])
                     {
-                        ball = ball - 1;
+                        ballRow = ballRow - 1;
                         tempiColNo = tempiColNo - 1;
                     }
                 }
-                else if (vBall.x > vBallWorld.x)
+                else if (vBall.x > vFruit.x)
                 {
-                    if ((tempiColNo + 2 < _iTotalColoumn) && !marrObjects[ball, tempiColNo + 2])
+                    if ((tempiColNo + 2 < _iTotalColoumn) && !marrObjects[ballRow, tempiColNo + 2])
                     {
                         tempiColNo = tempiColNo + 2;
                     }
-                    else if ((tempiColNo + 1 < _iTotalColoumn) && (ball - 1 >= 0) && !marrObjects[ball - 1, tempiColNo + 1])
+                    else if ((tempiColNo + 1 < _iTotalColoumn) && (ballRow - 1 >= 0) && !marrObjects[ballRow - 1, tempiColNo + 1])
                     {
-                        ball = ball - 1;
+                        ballRow = ballRow - 1;
                         tempiColNo = tempiColNo + 1;
                     }
                 }
-                if (marrObjects[ball, tempiColNo])
+                if (marrObjects[ballRow, tempiColNo])
                 {
-                    Destroy(marrObjects[ball, tempiColNo]);
-                    marrObjects[ball, tempiColNo] = null;
+                    Destroy(marrObjects[ballRow, tempiColNo]);
+                    marrObjects[ballRow, tempiColNo] = null;
                 }
             }
 
             // The collider is turned off before the ball is replaced, so the same contact cannot
             // run this placement twice.
             mobjballFruit.GetComponent<SphereCollider>().enabled = false;
-            vBall = _cam.ScreenToWorldPoint(new Vector3((int)(tempiColNo * miTileWidth) + miTileWidth / 2 + _xShift, (int)(ball * miTileHeight) + miTileHeight / 2 + _yShift, vBall.z));
+            vBall = _cam.ScreenToWorldPoint(new Vector3((int)(tempiColNo * mfTileWidth) + mfTileWidth / 2 + _xShift, (int)(ballRow * mfTileHeight) + mfTileHeight / 2 + _yShift, vBall.z));
             GameObject fruitObject = Instantiate(_FruitPrefeb, vBall, Quaternion.identity) as GameObject;
-            GameObject ActualFruit = null;
+            GameObject actualFruit = null;
             // A multicolour ball takes the identity (sprite, name and tag) of the fruit it hit.
             // Matching then treats it as that fruit.
             if (mobjballFruit.name == "MultiColor.png")
             {
-                GameObject g1 = getFruitPreFeb(obj.name);
-                ActualFruit = (GameObject)Instantiate(g1 as GameObject);
-                fruitObject.name = obj.name;
-                fruitObject.tag = obj.tag;
-                ActualFruit.name = fruitObject.name;
+                GameObject fruitPrefab = getFruitPreFeb(hitFruit.name);
+                actualFruit = (GameObject)Instantiate(fruitPrefab);
+                fruitObject.name = hitFruit.name;
+                fruitObject.tag = hitFruit.tag;
+                actualFruit.name = fruitObject.name;
             }
             else
             {
-                GameObject g2 = getFruitPreFeb(mobjballFruit.name);
-                ActualFruit = (GameObject)Instantiate(g2 as GameObject);
+                GameObject fruitPrefab = getFruitPreFeb(mobjballFruit.name);
+                actualFruit = (GameObject)Instantiate(fruitPrefab);
                 fruitObject.name = mobjballFruit.name;
                 fruitObject.tag = mobjballFruit.tag;
-                ActualFruit.name = fruitObject.name;
+                actualFruit.name = fruitObject.name;
             }
-            ActualFruit.transform.position = fruitObject.transform.position;
-            fruitObject.GetComponent<SpringJoint>().connectedBody = ActualFruit.GetComponent<Rigidbody>();
-            ActualFruit.transform.parent = fruitObject.transform;
+            actualFruit.transform.position = fruitObject.transform.position;
+            fruitObject.GetComponent<SpringJoint>().connectedBody = actualFruit.GetComponent<Rigidbody>();
+            actualFruit.transform.parent = fruitObject.transform;
             // The new fruit inherits half the launch velocity, so it swings on its spring after
             // landing.
-            ActualFruit.GetComponent<Rigidbody>().velocity = new Vector3(mvAppliedVelocity.x / 2, mvAppliedVelocity.y / 2, 0);
+            actualFruit.GetComponent<Rigidbody>().velocity = new Vector3(mvAppliedVelocity.x / 2, mvAppliedVelocity.y / 2, 0);
             mobjballFruit.GetComponent<SpriteData>().removeSprite();
             Destroy(mobjballFruit);
             mobjballFruit = null;
-            marrObjects[ball, tempiColNo] = fruitObject;
+            marrObjects[ballRow, tempiColNo] = fruitObject;
             // The match count starts at 1 to include the fruit just placed. The flood fill adds
             // one for each connected match.
             miCheck = 1;
-            marrBool[ball, tempiColNo] = true;
+            marrBool[ballRow, tempiColNo] = true;
             //FIND CONNECTED FRUIT
 
             //Slicer Fruit
             if (fruitObject.name == "slicer.png")
             {
                 miPowerUp = 1;
-                mvStratSpark = marrObjects[w, row].transform.position;
+                mvStratSpark = marrObjects[fruitRow, fruitCol].transform.position;
                 mvEndLeft = mvStratSpark;
                 mvEndRight = mvStratSpark;
-                marrBool[w, row] = true;
-                checkLeftDiagonal(w, row);
-                checkRightDiagonal(w, row);
+                marrBool[fruitRow, fruitCol] = true;
+                checkLeftDiagonal(fruitRow, fruitCol);
+                checkRightDiagonal(fruitRow, fruitCol);
                 mbDestroy = true;
                 _animationHandler.setAnimatioByFruitManager(4);
             }
@@ -622,8 +619,8 @@ public class FriutManager : MonoBehaviour
             else if (fruitObject.name == "pumpkin.png")
             {
                 miPowerUp = 2;
-                marrBool[ball, tempiColNo] = true;
-                checkSorrounding(ball, tempiColNo);
+                marrBool[ballRow, tempiColNo] = true;
+                checkSorrounding(ballRow, tempiColNo);
                 GameObject pump = Instantiate(_sparkSurrounding, fruitObject.transform.position, Quaternion.identity) as GameObject;
                 Destroy(pump, 1f);
                 mbDestroy = true;
@@ -634,14 +631,14 @@ public class FriutManager : MonoBehaviour
             else if (fruitObject.name == "RowCutter.png")
             {
                 miPowerUp = 3;
-                marrBool[w, row] = true;
-                CheckRow(w, row);
+                marrBool[fruitRow, fruitCol] = true;
+                CheckRow(fruitRow, fruitCol);
                 mbDestroy = true;
                 _animationHandler.setAnimatioByFruitManager(4);
             }
             else
             {
-                checkConnectedFruit(ball, tempiColNo, fruitObject.name);
+                checkConnectedFruit(ballRow, tempiColNo, fruitObject.name);
                 // Three or more connected fruits are flagged for removal in Update. A smaller
                 // group clears its flags up to miRowMax, and the board then tries to slide.
                 if (miCheck >= 3)
@@ -1144,9 +1141,9 @@ public class FriutManager : MonoBehaviour
         // The launch target becomes that object's position rather than a direction.
         if (mobjballFruit.name == "chainHook.png")
         {
-			Vector3 tempDirection = new Vector3(0,0,0);
+			Vector3 hookTarget = new Vector3(0,0,0);
 			float angle = 0f;
-			float tempangle = 180f;
+			float smallestAngle = 180f;
             for (int i = 0; i < _iTotalRow; i++)
             {
                 for (int j = 0; j <= _iTotalColoumn; j++)
@@ -1157,22 +1154,22 @@ public class FriutManager : MonoBehaviour
                         {
                             Vector2 start = new Vector2(marrObjects[i, j].transform.position.x, marrObjects[i, j].transform.position.y);
                             Vector2 end = new Vector2(mobjballFruit.transform.position.x, mobjballFruit.transform.position.y);
-                            Vector2 tDirection = (start - end).normalized;
-                            Vector2 mDirection = new Vector2(dir.x, dir.y);
+                            Vector2 toFruit = (start - end).normalized;
+                            Vector2 dragDirection = new Vector2(dir.x, dir.y);
 
-                            angle = Vector2.Angle(tDirection, mDirection );
+                            angle = Vector2.Angle(toFruit, dragDirection );
 							// Using <= means that on equal angles the cell scanned last wins.
-							if(angle <= tempangle)
+							if(angle <= smallestAngle)
 							{
-								tempangle = angle;
-								tempDirection = marrObjects[i, j].transform.position;
+								smallestAngle = angle;
+								hookTarget = marrObjects[i, j].transform.position;
 								mObjHooney = marrObjects[i, j];
 							}
                         }
                     }
                 }
             }
-			mvForceDirection = tempDirection;
+			mvForceDirection = hookTarget;
         }
     }
     public void addForceOnBallFruit(Vector3 dir)
@@ -1197,10 +1194,10 @@ public class FriutManager : MonoBehaviour
                 angle = 90 - angle * Mathf.Rad2Deg;
                 mobjballFruit.transform.Rotate(new Vector3(0, 0, 360 - angle));
                 mobjballFruit.GetComponent<SphereCollider>().enabled = false;
-                MoveToScr m1 = mobjballFruit.GetComponent<MoveToScr>();
-                m1._end = new Vector2(dir.x, dir.y);
-                m1._time = 0.4f;
-                m1.beginMove();
+                MoveToScr mover = mobjballFruit.GetComponent<MoveToScr>();
+                mover._end = new Vector2(dir.x, dir.y);
+                mover._time = 0.4f;
+                mover.beginMove();
             }
             else
             {
@@ -1242,10 +1239,10 @@ public class FriutManager : MonoBehaviour
         // must have a matching element in all four lists, or the indices drift apart.
         if (_arrColorId.Count > 0)
         {
-            int colorId = int.Parse(_arrColorId[0].ToString());
-            string fruitId = _arrFruitId[0].ToString();
-            int rowNo = int.Parse(_arrRowNo[0].ToString());
-            int colNo = int.Parse(_arrColNo[0].ToString());
+            int colorId = int.Parse(_arrColorId[0]);
+            string fruitId = _arrFruitId[0];
+            int rowNo = int.Parse(_arrRowNo[0]);
+            int colNo = int.Parse(_arrColNo[0]);
             _arrColorId.RemoveAt(0);
             _arrFruitId.RemoveAt(0);
             _arrRowNo.RemoveAt(0);
@@ -1256,10 +1253,10 @@ public class FriutManager : MonoBehaviour
         // Arcade mode power fruits are sprinkled once over the finished board.
         if (_arrColorId.Count > 0)
         {
-            int colorId = int.Parse(_arrColorId[0].ToString());
+            int colorId = int.Parse(_arrColorId[0]);
             string fruitId = _arrFruitId[0];
-            int rowNo = int.Parse(_arrRowNo[0].ToString());
-            int colNo = int.Parse(_arrColNo[0].ToString());
+            int rowNo = int.Parse(_arrRowNo[0]);
+            int colNo = int.Parse(_arrColNo[0]);
             _arrColorId.RemoveAt(0);
             _arrFruitId.RemoveAt(0);
             _arrRowNo.RemoveAt(0);
@@ -1300,55 +1297,55 @@ public class FriutManager : MonoBehaviour
             return;
         // The cell centre is built in screen pixels and then converted to world space. Changing
         // tile size or the shifts moves every placed fruit.
-        Vector2 vPos = (Vector2)new Vector3(colNo * miTileWidth + miTileWidth / 2 + _xShift, rowNo * miTileHeight + miTileHeight / 2 + _yShift);
-        vPos = (Vector2)_cam.ScreenToWorldPoint(vPos);
+        Vector2 vPos = new Vector3(colNo * mfTileWidth + mfTileWidth / 2 + _xShift, rowNo * mfTileHeight + mfTileHeight / 2 + _yShift);
+        vPos = _cam.ScreenToWorldPoint(vPos);
         GameObject fruitObject = null;
-        fruitObject = (GameObject)Instantiate(_FruitPrefeb, new Vector3(vPos.x, vPos.y, _FruitPrefeb.transform.position.z), Quaternion.identity) as GameObject;
+        fruitObject = (GameObject)Instantiate(_FruitPrefeb, new Vector3(vPos.x, vPos.y, _FruitPrefeb.transform.position.z), Quaternion.identity);
         fruitObject.tag = fruitId;
-        GameObject ActualFruitPrefeb = null;
+        GameObject actualFruit = null;
         if (colourId == 1)
         {
-            ActualFruitPrefeb = Instantiate(_tomato) as GameObject;
+            actualFruit = Instantiate(_tomato) as GameObject;
             fruitObject.name = "Tomato.png";
         }
         else if (colourId == 2)
         {
-            ActualFruitPrefeb = Instantiate(_mango) as GameObject;
+            actualFruit = Instantiate(_mango) as GameObject;
             fruitObject.name = "Mango.png";
         }
         else if (colourId == 3)
         {
-            ActualFruitPrefeb = Instantiate(_orange) as GameObject;
+            actualFruit = Instantiate(_orange) as GameObject;
             fruitObject.name = "Orange.png";
         }
         else if (colourId == 4)
         {
-            ActualFruitPrefeb = Instantiate(_grapes) as GameObject;
+            actualFruit = Instantiate(_grapes) as GameObject;
             fruitObject.name = "Grapes.png";
         }
         else if (colourId == 5)
         {
-            ActualFruitPrefeb = Instantiate(_leman) as GameObject;
+            actualFruit = Instantiate(_leman) as GameObject;
             fruitObject.name = "Leman.png";
         }
         else if (colourId == 6)
         {
-            ActualFruitPrefeb = Instantiate(_apple) as GameObject;
+            actualFruit = Instantiate(_apple) as GameObject;
             fruitObject.name = "Apple.png";
         }
         else if (colourId == 7)
         {
-            ActualFruitPrefeb = Instantiate(_woodApple) as GameObject;
+            actualFruit = Instantiate(_woodApple) as GameObject;
             fruitObject.name = "WoodApple.png";
         }
         else if (colourId == 8)
         {
-            ActualFruitPrefeb = Instantiate(_coconut) as GameObject;
+            actualFruit = Instantiate(_coconut) as GameObject;
             fruitObject.name = "Cocanut.png";
         }
         else if (colourId == 9)
         {
-            ActualFruitPrefeb = Instantiate(_honey) as GameObject;
+            actualFruit = Instantiate(_honey) as GameObject;
             fruitObject.name = "Honey.png";
         }
         if (fruitObject)
@@ -1364,13 +1361,13 @@ public class FriutManager : MonoBehaviour
                 Destroy(marrObjects[rowNo, colNo]);
                 marrObjects[rowNo, colNo] = null;
             }
-            ActualFruitPrefeb.transform.position = fruitObject.transform.position;
+            actualFruit.transform.position = fruitObject.transform.position;
             // Each board fruit is a holder object with the visible fruit attached by a
             // SpringJoint, which lets the fruit swing. Code elsewhere relies on child 0 being this
             // fruit.
-            fruitObject.GetComponent<SpringJoint>().connectedBody = ActualFruitPrefeb.GetComponent<Rigidbody>();
-            ActualFruitPrefeb.name = fruitObject.name;
-            ActualFruitPrefeb.transform.parent = fruitObject.transform;
+            fruitObject.GetComponent<SpringJoint>().connectedBody = actualFruit.GetComponent<Rigidbody>();
+            actualFruit.name = fruitObject.name;
+            actualFruit.transform.parent = fruitObject.transform;
             marrObjects[rowNo, colNo] = fruitObject;
         }
     }
@@ -1490,15 +1487,15 @@ public class FriutManager : MonoBehaviour
             {
                 if (marrObjFall[i, j])
                 {
-                    Vector3 init = (marrObjFall[i, j].transform.GetChild(0)).position;
-                    init = Camera.main.WorldToScreenPoint(init);
-                    Vector3 init2 = marrObjFall[i, j].transform.position;
-                    init2 = Camera.main.WorldToScreenPoint(init2);
+                    Vector3 childScreenPos = (marrObjFall[i, j].transform.GetChild(0)).position;
+                    childScreenPos = Camera.main.WorldToScreenPoint(childScreenPos);
+                    Vector3 screenPos = marrObjFall[i, j].transform.position;
+                    screenPos = Camera.main.WorldToScreenPoint(screenPos);
                     string childTag = marrObjFall[i, j].transform.GetChild(0).tag;
                     string objctTag = marrObjFall[i, j].tag;
-                    if (childTag == "0" || (objctTag == "0") || ((init.x > Screen.width)
-                    || (init2.x > Screen.width) || (init.x < 0) || (init2.x < 0) || (init.y < 0)
-                    || (init2.y < 0)))
+                    if (childTag == "0" || (objctTag == "0") || ((childScreenPos.x > Screen.width)
+                    || (screenPos.x > Screen.width) || (childScreenPos.x < 0) || (screenPos.x < 0) || (childScreenPos.y < 0)
+                    || (screenPos.y < 0)))
                     {
                         GameObject point = Instantiate(_point, marrObjFall[i, j].transform.position, _point.transform.rotation) as GameObject;
                         Destroy(point, 0.5f);
@@ -1518,10 +1515,9 @@ public class FriutManager : MonoBehaviour
         // both balls are removed, and animation state 5 is requested.
         if (bSift && playMode != "Arcade")
         {
-            GameObject _ballFruit = GameObject.FindGameObjectWithTag("9");
-            if (!_ballFruit)
+            GameObject honey = GameObject.FindGameObjectWithTag("9");
+            if (!honey)
             {
-                _ballFruit = null;
                 for (int i = 0; i <= _iTotalRow; i++)
                 {
                     for (int j = 0; j <= _iTotalColoumn; j++)
@@ -1560,8 +1556,8 @@ public class FriutManager : MonoBehaviour
             mbDestroy = false;
             marrString.Clear();
             int counterBubble = 0;
-            int fourxstack = 0;
-            string s = null;
+            int clearedCount = 0;
+            string fruitName = null;
             for (int i = 0; i <= _iTotalRow; i++)
             {
                 for (int j = 0; j <= _iTotalColoumn; j++)
@@ -1576,89 +1572,89 @@ public class FriutManager : MonoBehaviour
                             if (miPowerUp == 0 || marrObjects[i, j].tag == "9")
                             {
                                 counterBubble = counterBubble + 1;
-                                s = marrObjects[i, j].name;
-                                checkAchievementFruit(s);
-                                if (s == "Grapes.png")
+                                fruitName = marrObjects[i, j].name;
+                                checkAchievementFruit(fruitName);
+                                if (fruitName == "Grapes.png")
                                 {
-                                    // fourxstack counts cleared fruits of any kind. Every third
+                                    // clearedCount counts cleared fruits of any kind. Every third
                                     // one spawns a burst effect in the colour of the fruit that
                                     // completed the three.
-                                    fourxstack = fourxstack + 1;
-                                    if (fourxstack >= 3)
+                                    clearedCount = clearedCount + 1;
+                                    if (clearedCount >= 3)
                                     {
-                                        fourxstack = 0;
-                                        GameObject orangeBlast = Instantiate(_fruitBlastGrape, marrObjects[i, j].transform.position, Quaternion.identity) as GameObject;
-                                        Destroy(orangeBlast, 1f);
+                                        clearedCount = 0;
+                                        GameObject blast = Instantiate(_fruitBlastGrape, marrObjects[i, j].transform.position, Quaternion.identity) as GameObject;
+                                        Destroy(blast, 1f);
                                     }
                                 }
-                                else if (s == "Orange.png")
+                                else if (fruitName == "Orange.png")
                                 {
-                                    fourxstack = fourxstack + 1;
-                                    if (fourxstack >= 3)
+                                    clearedCount = clearedCount + 1;
+                                    if (clearedCount >= 3)
                                     {
-                                        fourxstack = 0;
-                                        GameObject orangeBlast = Instantiate(_fruitBlastOrange, marrObjects[i, j].transform.position, Quaternion.identity) as GameObject;
-                                        Destroy(orangeBlast, 1f);
+                                        clearedCount = 0;
+                                        GameObject blast = Instantiate(_fruitBlastOrange, marrObjects[i, j].transform.position, Quaternion.identity) as GameObject;
+                                        Destroy(blast, 1f);
                                     }
                                 }
-                                else if (s == "Tomato.png")
+                                else if (fruitName == "Tomato.png")
                                 {
-                                    fourxstack = fourxstack + 1;
-                                    if (fourxstack >= 3)
+                                    clearedCount = clearedCount + 1;
+                                    if (clearedCount >= 3)
                                     {
-                                        fourxstack = 0;
-                                        GameObject orangeBlast = Instantiate(_fruitBlastTomato, marrObjects[i, j].transform.position, Quaternion.identity) as GameObject;
-                                        Destroy(orangeBlast, 1.5f);
+                                        clearedCount = 0;
+                                        GameObject blast = Instantiate(_fruitBlastTomato, marrObjects[i, j].transform.position, Quaternion.identity) as GameObject;
+                                        Destroy(blast, 1.5f);
                                     }
                                 }
-                                else if (s == "WoodApple.png")
+                                else if (fruitName == "WoodApple.png")
                                 {
-                                    fourxstack = fourxstack + 1;
-                                    if (fourxstack >= 3)
+                                    clearedCount = clearedCount + 1;
+                                    if (clearedCount >= 3)
                                     {
-                                        fourxstack = 0;
-                                        GameObject orangeBlast = Instantiate(_fruitBlastGApple, marrObjects[i, j].transform.position, Quaternion.identity) as GameObject;
-                                        Destroy(orangeBlast, 1f);
+                                        clearedCount = 0;
+                                        GameObject blast = Instantiate(_fruitBlastGApple, marrObjects[i, j].transform.position, Quaternion.identity) as GameObject;
+                                        Destroy(blast, 1f);
                                     }
                                 }
-                                else if (s == "Leman.png")
+                                else if (fruitName == "Leman.png")
                                 {
-                                    fourxstack = fourxstack + 1;
-                                    if (fourxstack >= 3)
+                                    clearedCount = clearedCount + 1;
+                                    if (clearedCount >= 3)
                                     {
-                                        fourxstack = 0;
-                                        GameObject orangeBlast = Instantiate(_fruitBlastLemon, marrObjects[i, j].transform.position, Quaternion.identity) as GameObject;
-                                        Destroy(orangeBlast, 1f);
+                                        clearedCount = 0;
+                                        GameObject blast = Instantiate(_fruitBlastLemon, marrObjects[i, j].transform.position, Quaternion.identity) as GameObject;
+                                        Destroy(blast, 1f);
                                     }
                                 }
-                                else if (s == "Mango.png")
+                                else if (fruitName == "Mango.png")
                                 {
-                                    fourxstack = fourxstack + 1;
-                                    if (fourxstack >= 3)
+                                    clearedCount = clearedCount + 1;
+                                    if (clearedCount >= 3)
                                     {
-                                        fourxstack = 0;
-                                        GameObject orangeBlast = Instantiate(_fruitBlastMango, marrObjects[i, j].transform.position, Quaternion.identity) as GameObject;
-                                        Destroy(orangeBlast, 1f);
+                                        clearedCount = 0;
+                                        GameObject blast = Instantiate(_fruitBlastMango, marrObjects[i, j].transform.position, Quaternion.identity) as GameObject;
+                                        Destroy(blast, 1f);
                                     }
                                 }
-                                else if (s == "Apple.png")
+                                else if (fruitName == "Apple.png")
                                 {
-                                    fourxstack = fourxstack + 1;
-                                    if (fourxstack >= 3)
+                                    clearedCount = clearedCount + 1;
+                                    if (clearedCount >= 3)
                                     {
-                                        fourxstack = 0;
-                                        GameObject orangeBlast = Instantiate(_fruitBlastApple, marrObjects[i, j].transform.position, Quaternion.identity) as GameObject;
-                                        Destroy(orangeBlast, 1f);
+                                        clearedCount = 0;
+                                        GameObject blast = Instantiate(_fruitBlastApple, marrObjects[i, j].transform.position, Quaternion.identity) as GameObject;
+                                        Destroy(blast, 1f);
                                     }
                                 }
                                 else
                                 {
-                                    fourxstack = fourxstack + 1;
-                                    if (fourxstack >= 3)
+                                    clearedCount = clearedCount + 1;
+                                    if (clearedCount >= 3)
                                     {
-                                        fourxstack = 0;
-                                        GameObject orangeBlast = Instantiate(_sparkBlast, marrObjects[i, j].transform.position, Quaternion.identity) as GameObject;
-                                        Destroy(orangeBlast, 0.7f);
+                                        clearedCount = 0;
+                                        GameObject blast = Instantiate(_sparkBlast, marrObjects[i, j].transform.position, Quaternion.identity) as GameObject;
+                                        Destroy(blast, 0.7f);
                                     }
                                 }
                                 GameObject point = Instantiate(_pointHanging, marrObjects[i, j].transform.position, _pointHanging.transform.rotation) as GameObject;
@@ -1673,10 +1669,10 @@ public class FriutManager : MonoBehaviour
                                     if(marrObjects[i, j].name == "timePower.png")
 									{
                     					_gamePlayBtnHandler.addTime(_extraTime);
-                    					GameObject tm = Instantiate(_timeMover) as GameObject; 
-			                            Vector3 m = Camera.main.WorldToScreenPoint(marrObjects[i, j].transform.position);
-                                        tm.transform.position = new Vector3(m.x/Screen.width, m.y/Screen.height, 0f);
-			                            Destroy(tm, 0.7f);
+                    					GameObject timeMover = Instantiate(_timeMover) as GameObject; 
+			                            Vector3 screenPos = Camera.main.WorldToScreenPoint(marrObjects[i, j].transform.position);
+                                        timeMover.transform.position = new Vector3(screenPos.x/Screen.width, screenPos.y/Screen.height, 0f);
+			                            Destroy(timeMover, 0.7f);
 									}
 									else
 									{
@@ -1696,20 +1692,20 @@ public class FriutManager : MonoBehaviour
                             if (miPowerUp > 0)
                             {
                                 counterBubble = counterBubble + 1;
-                                s = marrObjects[i, j].name;
+                                fruitName = marrObjects[i, j].name;
                                 GameObject point = Instantiate(_sparkBlast, marrObjects[i, j].transform.position, Quaternion.identity) as GameObject;
                                 Destroy(point, 0.5f);
                                 if (miPowerUp == 1)
                                 {
                                     bLine = true;
-                                    GameObject ls = Instantiate(_LineSpark) as GameObject;
-                                    ls.GetComponent<LineSpark>()._vStartPos = mvStratSpark;
-                                    ls.GetComponent<LineSpark>()._vEndPos = mvEndLeft;
-                                    Destroy(ls, 0.5f);
-                                    GameObject ls1 = Instantiate(_LineSpark) as GameObject;
-                                    ls1.GetComponent<LineSpark>()._vStartPos = mvStratSpark;
-                                    ls1.GetComponent<LineSpark>()._vEndPos = mvEndRight;
-                                    Destroy(ls1, 0.5f);
+                                    GameObject leftLine = Instantiate(_LineSpark) as GameObject;
+                                    leftLine.GetComponent<LineSpark>()._vStartPos = mvStratSpark;
+                                    leftLine.GetComponent<LineSpark>()._vEndPos = mvEndLeft;
+                                    Destroy(leftLine, 0.5f);
+                                    GameObject rightLine = Instantiate(_LineSpark) as GameObject;
+                                    rightLine.GetComponent<LineSpark>()._vStartPos = mvStratSpark;
+                                    rightLine.GetComponent<LineSpark>()._vEndPos = mvEndRight;
+                                    Destroy(rightLine, 0.5f);
                                 }
                                 // A power fruit hit by a power is not destroyed. It is moved to
                                 // the falling set and dropped, so its reward is granted as it
@@ -1740,10 +1736,10 @@ public class FriutManager : MonoBehaviour
                                     if (marrObjFall[i, j].name == "timePower.png")
                                     {
                                         _gamePlayBtnHandler.addTime(_extraTime);
-                    					GameObject tm = Instantiate(_timeMover) as GameObject; 
-			                            Vector3 m = Camera.main.WorldToScreenPoint(marrObjFall[i, j].transform.position);
-                                        tm.transform.position = new Vector3(m.x/Screen.width, m.y/Screen.height, 0f);
-			                            Destroy(tm, 0.7f);
+                    					GameObject timeMover = Instantiate(_timeMover) as GameObject; 
+			                            Vector3 screenPos = Camera.main.WorldToScreenPoint(marrObjFall[i, j].transform.position);
+                                        timeMover.transform.position = new Vector3(screenPos.x/Screen.width, screenPos.y/Screen.height, 0f);
+			                            Destroy(timeMover, 0.7f);
                                     }
                                     else
                                     {
@@ -1763,10 +1759,10 @@ public class FriutManager : MonoBehaviour
             }
             // Only the name of the last cleared fruit is recorded, and only when more than four
             // were cleared. That single entry then counts toward the combo total.
-            if (!marrString.Contains(s))
+            if (!marrString.Contains(fruitName))
             {
                 if (counterBubble > 4)
-                    marrString.Add(s);
+                    marrString.Add(fruitName);
             }
             miPowerUp = 0;
             // This is the support check. Anything connected to the row just above the screen
@@ -1797,8 +1793,8 @@ public class FriutManager : MonoBehaviour
                             // of row _iTotalRow − 2, so its fall starts from inside the view.
                             if (i >= _iTotalRow - 1)
                             {
-                                Vector2 vPos = new Vector2(0, (_iTotalRow - 2) * miTileHeight + miTileHeight / 2 + _yShift);
-                                vPos = (Vector2)_cam.ScreenToWorldPoint(vPos);
+                                Vector2 vPos = new Vector2(0, (_iTotalRow - 2) * mfTileHeight + mfTileHeight / 2 + _yShift);
+                                vPos = _cam.ScreenToWorldPoint(vPos);
                                 marrObjFall[i, j].transform.position = new Vector3(marrObjFall[i, j].transform.position.x, vPos.y, marrObjFall[i, j].transform.position.z);
                             }
                             GameObject go = marrObjFall[i, j].transform.GetChild(0).gameObject;
@@ -1821,10 +1817,10 @@ public class FriutManager : MonoBehaviour
                                 if (marrObjFall[i, j].name == "timePower.png")
                                 {
                                     _gamePlayBtnHandler.addTime(_extraTime);
-                    				GameObject tm = Instantiate(_timeMover) as GameObject; 
-			                        Vector3 m = Camera.main.WorldToScreenPoint(marrObjFall[i, j].transform.position);
-                                    tm.transform.position = new Vector3(m.x/Screen.width, m.y/Screen.height, 0f);
-			                        Destroy(tm, 0.7f);
+                    				GameObject timeMover = Instantiate(_timeMover) as GameObject; 
+			                        Vector3 screenPos = Camera.main.WorldToScreenPoint(marrObjFall[i, j].transform.position);
+                                    timeMover.transform.position = new Vector3(screenPos.x/Screen.width, screenPos.y/Screen.height, 0f);
+			                        Destroy(timeMover, 0.7f);
                                 }
                                 else
                                 {
@@ -1953,11 +1949,11 @@ public class FriutManager : MonoBehaviour
                         // createNextBallFruit.
                         if ((mobjNextFruit) && (recipient == mobjNextFruit))
                         {
-                            string s = mobjballFruit.name;
+                            string ballName = mobjballFruit.name;
                             mobjballFruit.GetComponent<SpriteData>().removeSprite();
                             Destroy(mobjballFruit);
                             mobjballFruit = null;
-                            createNextBallFruit(s, "nextFruit");
+                            createNextBallFruit(ballName, "nextFruit");
                         }
                     }
                 }
@@ -2066,16 +2062,16 @@ public class FriutManager : MonoBehaviour
                         {
                             marrObjects[i - mislideDown, j] = marrObjects[i, j];
                             marrObjects[i, j] = null;
-                            Vector3 v1 = _cam.WorldToScreenPoint(marrObjects[i - mislideDown, j].transform.position);
-                            Vector3 v2 = new Vector3(v1.x, v1.y - (mislideDown * miTileHeight), v1.z);
-                            v2 = _cam.ScreenToWorldPoint(v2);
-                            moveDown m1 = marrObjects[i - mislideDown, j].GetComponent<moveDown>();
-                            m1._end = new Vector2(v2.x, v2.y);
+                            Vector3 screenPos = _cam.WorldToScreenPoint(marrObjects[i - mislideDown, j].transform.position);
+                            Vector3 target = new Vector3(screenPos.x, screenPos.y - (mislideDown * mfTileHeight), screenPos.z);
+                            target = _cam.ScreenToWorldPoint(target);
+                            moveDown mover = marrObjects[i - mislideDown, j].GetComponent<moveDown>();
+                            mover._end = new Vector2(target.x, target.y);
                             // The tween lasts slide / 14 s, so 2 rows take about 0.143 s. Upward
                             // shifts use / 12.
-                            time = 1f * Mathf.Abs(mislideDown) / 14f;
-                            m1._time = time;
-                            m1.beginMove();
+                            time = Mathf.Abs(mislideDown) / 14f;
+                            mover._time = time;
+                            mover.beginMove();
                         }
                     }
                 }
@@ -2090,14 +2086,14 @@ public class FriutManager : MonoBehaviour
                         {
                             marrObjects[i - mislideDown, j] = marrObjects[i, j];
                             marrObjects[i, j] = null;
-                            Vector3 v1 = _cam.WorldToScreenPoint(marrObjects[i - mislideDown, j].transform.position);
-                            Vector3 v2 = new Vector3(v1.x, v1.y - (mislideDown * miTileHeight), v1.z);
-                            v2 = _cam.ScreenToWorldPoint(v2);
-                            moveDown m1 = marrObjects[i - mislideDown, j].GetComponent<moveDown>();
-                            m1._end = new Vector2(v2.x, v2.y);
+                            Vector3 screenPos = _cam.WorldToScreenPoint(marrObjects[i - mislideDown, j].transform.position);
+                            Vector3 target = new Vector3(screenPos.x, screenPos.y - (mislideDown * mfTileHeight), screenPos.z);
+                            target = _cam.ScreenToWorldPoint(target);
+                            moveDown mover = marrObjects[i - mislideDown, j].GetComponent<moveDown>();
+                            mover._end = new Vector2(target.x, target.y);
                             time = 1f * Mathf.Abs(mislideDown) / 12f;
-                            m1._time = time;
-                            m1.beginMove();
+                            mover._time = time;
+                            mover.beginMove();
                         }
                     }
                 }
@@ -2172,23 +2168,23 @@ public class FriutManager : MonoBehaviour
     {
         // Lifetime totals stop growing once they reach their cap of 30, 200 or 2000. Each unlock
         // below reads these totals after this session's counts are added.
-        int tempint = PlayerPrefs.GetInt("totalXfour");
-        if (tempint < 30)
+        int tempXFour = PlayerPrefs.GetInt("totalXfour");
+        if (tempXFour < 30)
         {
-            tempint = tempint + miXFourMultiplyer;
-            PlayerPrefs.SetInt("totalXfour", tempint);
+            tempXFour = tempXFour + miXFourMultiplyer;
+            PlayerPrefs.SetInt("totalXfour", tempXFour);
         }
-        int tempint2 = PlayerPrefs.GetInt("totalXFive");
-        if (tempint2 < 30)
+        int tempXFive = PlayerPrefs.GetInt("totalXFive");
+        if (tempXFive < 30)
         {
-            tempint2 = tempint2 + miXFiveMultiplyer;
-            PlayerPrefs.SetInt("totalXFive", tempint2);
+            tempXFive = tempXFive + miXFiveMultiplyer;
+            PlayerPrefs.SetInt("totalXFive", tempXFive);
         }
-        int tempH = PlayerPrefs.GetInt("totalHoney");
-        if (tempH < 200)
+        int tempHoney = PlayerPrefs.GetInt("totalHoney");
+        if (tempHoney < 200)
         {
-            tempH = tempH + miHoney;
-            PlayerPrefs.SetInt("totalHoney", tempH);
+            tempHoney = tempHoney + miHoney;
+            PlayerPrefs.SetInt("totalHoney", tempHoney);
         }
         int tempMango = PlayerPrefs.GetInt("totalMango");
         if (tempMango < 2000)
@@ -2244,7 +2240,7 @@ public class FriutManager : MonoBehaviour
             PlayerPrefs.SetInt("Got_4x_Multiplyer", 1);
             mobjGuiHandler.setAchiveMent("3");
         }
-        if ((tempint >= 30) && (PlayerPrefs.GetInt("Got_30_4x_Multiplyer") == 0))
+        if ((tempXFour >= 30) && (PlayerPrefs.GetInt("Got_30_4x_Multiplyer") == 0))
         {
             PlayerPrefs.SetInt("Got_30_4x_Multiplyer", 1);
             mobjGuiHandler.setAchiveMent("4");
@@ -2254,7 +2250,7 @@ public class FriutManager : MonoBehaviour
             PlayerPrefs.SetInt("Got_5x_Multiplyer", 1);
             mobjGuiHandler.setAchiveMent("5");
         }
-        if ((tempint2 >= 30) && (PlayerPrefs.GetInt("Got_30_5x_Multiplyer") == 0))
+        if ((tempXFive >= 30) && (PlayerPrefs.GetInt("Got_30_5x_Multiplyer") == 0))
         {
             PlayerPrefs.SetInt("Got_30_5x_Multiplyer", 1);
             mobjGuiHandler.setAchiveMent("6");
@@ -2264,7 +2260,7 @@ public class FriutManager : MonoBehaviour
             PlayerPrefs.SetInt("Honey_5_Got", 1);
             mobjGuiHandler.setAchiveMent("7");
         }
-        if ((tempH >= 200) && (PlayerPrefs.GetInt("total_200_HoneyGot") == 0))
+        if ((tempHoney >= 200) && (PlayerPrefs.GetInt("total_200_HoneyGot") == 0))
         {
             PlayerPrefs.SetInt("total_200_HoneyGot", 1);
             mobjGuiHandler.setAchiveMent("8");
@@ -2409,49 +2405,47 @@ public class FriutManager : MonoBehaviour
                     {
                         int iSelectedPowerItem = UnityEngine.Random.Range(0, count);
                         // Entries are ids 1–5: pumpkin, time, multicolour, slicer, row cutter.
-                        iSelectedPowerItem = int.Parse(_arrPowerSelected[iSelectedPowerItem].ToString());
+                        iSelectedPowerItem = int.Parse(_arrPowerSelected[iSelectedPowerItem]);
                         bCheck = true;
                         Vector3 v = marrObjects[rowNo, colNo].transform.position;
                         Destroy(marrObjects[rowNo, colNo]);
                         marrObjects[rowNo, colNo] = null;
-                        GameObject fruitObject = (GameObject)Instantiate(_FruitPrefeb as GameObject, v, Quaternion.identity);
-                        GameObject ActualFruit = null;
+                        GameObject fruitObject = (GameObject)Instantiate(_FruitPrefeb, v, Quaternion.identity);
+                        GameObject actualFruit = null;
                         if (iSelectedPowerItem == 1)
                         {
-                            ActualFruit = Instantiate(_pumpkin) as GameObject;
+                            actualFruit = Instantiate(_pumpkin) as GameObject;
                             fruitObject.name = "pumpkin.png";
                         }
                         else if (iSelectedPowerItem == 2)
                         {
-                            ActualFruit = Instantiate(_timePower) as GameObject;
+                            actualFruit = Instantiate(_timePower) as GameObject;
                             fruitObject.name = "timePower.png";
                         }
                         else if (iSelectedPowerItem == 3)
                         {
-                            ActualFruit = Instantiate(_multicolor) as GameObject;
+                            actualFruit = Instantiate(_multicolor) as GameObject;
                             fruitObject.name = "MultiColor.png";
                         }
                         else if (iSelectedPowerItem == 4)
                         {
-                            ActualFruit = Instantiate(_slicer) as GameObject;
+                            actualFruit = Instantiate(_slicer) as GameObject;
                             fruitObject.name = "slicer.png";
                         }
                         else if (iSelectedPowerItem == 5)
                         {
-                            ActualFruit = Instantiate(_rowCutter) as GameObject;
+                            actualFruit = Instantiate(_rowCutter) as GameObject;
                             fruitObject.name = "RowCutter.png";
                         }
                         fruitObject.tag = "powerUp";
-                        ActualFruit.tag = "powerUp";
-                        ActualFruit.transform.position = fruitObject.transform.position;
-                        fruitObject.GetComponent<SpringJoint>().connectedBody = ActualFruit.GetComponent<Rigidbody>();
-                        ActualFruit.name = fruitObject.name;
-                        ActualFruit.transform.parent = fruitObject.transform;
-                        GameObject Powershader = Instantiate(_powerShader, v, Quaternion.identity) as GameObject;
-                        Powershader.transform.parent = ActualFruit.transform;
+                        actualFruit.tag = "powerUp";
+                        actualFruit.transform.position = fruitObject.transform.position;
+                        fruitObject.GetComponent<SpringJoint>().connectedBody = actualFruit.GetComponent<Rigidbody>();
+                        actualFruit.name = fruitObject.name;
+                        actualFruit.transform.parent = fruitObject.transform;
+                        GameObject powerShader = Instantiate(_powerShader, v, Quaternion.identity) as GameObject;
+                        powerShader.transform.parent = actualFruit.transform;
                         marrObjects[rowNo, colNo] = fruitObject;
-                        ActualFruit = null;
-                        fruitObject = null;
 
                         break;
                     }
