@@ -91,13 +91,13 @@ public class ComboGUI : MonoBehaviour
 		// delayed callback below.
 		beginEntryAnimation();
 
-		CDelayTime delayAction = mAnimObj.AddComponent<CDelayTime>() as CDelayTime;
+		CDelayTime delayAction = mAnimObj.AddComponent<CDelayTime>();
 		delayAction.actionWithDuration(_InitialStartDelay);
 		
-		CCallFunc callFun = mAnimObj.AddComponent<CCallFunc>() as CCallFunc;
+		CCallFunc callFun = mAnimObj.AddComponent<CCallFunc>();
 		callFun.actionWithCallBack(beginEntryAnimation);
 		
-		CSequence sequenceAction = mAnimObj.AddComponent<CSequence>() as CSequence;
+		CSequence sequenceAction = mAnimObj.AddComponent<CSequence>();
 		sequenceAction.actionWithActions(delayAction, callFun);
 		sequenceAction.runAction();
 	}
@@ -131,59 +131,59 @@ public class ComboGUI : MonoBehaviour
 			mAnimObj = new GameObject();
 			mAnimObj.name = "BeginAnimation " + gameObject.name;
 			
-			CMoveTo moveAction = mAnimObj.AddComponent<CMoveTo>() as CMoveTo;
+			CMoveTo moveAction = mAnimObj.AddComponent<CMoveTo>();
 			moveAction.actionWith(gameObject, _EndPos, _duration);
 			
 			CAction easeMoveAction;
 			switch(_actionType)
 			{
 			case EaseActionType.EaseNormal:
-				easeMoveAction = mAnimObj.AddComponent<CEaseNone>() as CEaseNone;
+				easeMoveAction = mAnimObj.AddComponent<CEaseNone>();
 				(easeMoveAction as CEaseNone).actionWithAction(moveAction);
 				break;
 			case EaseActionType.EaseCubic:
-				easeMoveAction = mAnimObj.AddComponent<CEaseCubic>() as CEaseCubic;
+				easeMoveAction = mAnimObj.AddComponent<CEaseCubic>();
 				(easeMoveAction as CEaseCubic).actionWithAction(moveAction, _easeType);
 				break;
 			case EaseActionType.EaseExponential:
-				easeMoveAction = mAnimObj.AddComponent<CEaseExponential>() as CEaseExponential;
+				easeMoveAction = mAnimObj.AddComponent<CEaseExponential>();
 				(easeMoveAction as CEaseExponential).actionWithAction(moveAction, _easeType);
 				break;
 			case EaseActionType.EaseElastic:
-				easeMoveAction = mAnimObj.AddComponent<CEaseElastic>() as CEaseElastic;
+				easeMoveAction = mAnimObj.AddComponent<CEaseElastic>();
 				(easeMoveAction as CEaseElastic).actionWithAction(moveAction, _easeType);
 				break;
 			default:
-				easeMoveAction = mAnimObj.AddComponent<CEaseNone>() as CEaseNone;
+				easeMoveAction = mAnimObj.AddComponent<CEaseNone>();
 				(easeMoveAction as CEaseNone).actionWithAction(moveAction);
 				break;
 			}
 			
 			
-			CScaleTo scaleAction = mAnimObj.AddComponent<CScaleTo>() as CScaleTo;
+			CScaleTo scaleAction = mAnimObj.AddComponent<CScaleTo>();
 			scaleAction.actionWith(this.gameObject, new Vector2(_EndScale.x, _EndScale.y), _duration);
 			
 			CAction easeScaleAction;
 			switch(_actionType)
 			{
 			case EaseActionType.EaseNormal:
-				easeScaleAction = mAnimObj.AddComponent<CEaseNone>() as CEaseNone;
+				easeScaleAction = mAnimObj.AddComponent<CEaseNone>();
 				(easeScaleAction as CEaseNone).actionWithAction(scaleAction);
 				break;
 			case EaseActionType.EaseCubic:
-				easeScaleAction = mAnimObj.AddComponent<CEaseCubic>() as CEaseCubic;
+				easeScaleAction = mAnimObj.AddComponent<CEaseCubic>();
 				(easeScaleAction as CEaseCubic).actionWithAction(scaleAction, _easeType);
 				break;
 			case EaseActionType.EaseExponential:
-				easeScaleAction = mAnimObj.AddComponent<CEaseExponential>() as CEaseExponential;
+				easeScaleAction = mAnimObj.AddComponent<CEaseExponential>();
 				(easeScaleAction as CEaseExponential).actionWithAction(scaleAction, _easeType);
 				break;
 			case EaseActionType.EaseElastic:
-				easeScaleAction = mAnimObj.AddComponent<CEaseElastic>() as CEaseElastic;
+				easeScaleAction = mAnimObj.AddComponent<CEaseElastic>();
 				(easeScaleAction as CEaseElastic).actionWithAction(scaleAction, _easeType);
 				break;
 			default:
-				easeScaleAction = mAnimObj.AddComponent<CEaseNone>() as CEaseNone;
+				easeScaleAction = mAnimObj.AddComponent<CEaseNone>();
 				(easeScaleAction as CEaseNone).actionWithAction(scaleAction);
 				break;
 			}
@@ -192,25 +192,25 @@ public class ComboGUI : MonoBehaviour
 			// A GUITexture takes priority; otherwise a GUIText must be present, since its material
 			// is used directly.
 			if(GetComponent<GUITexture>() != null) {
-				CChangeColorGUITexture fadeAction = mAnimObj.AddComponent<CChangeColorGUITexture>() as CChangeColorGUITexture;
+				CChangeColorGUITexture fadeAction = mAnimObj.AddComponent<CChangeColorGUITexture>();
 				fadeAction.actionWith(GetComponent<GUITexture>(), _EndColor, _duration);
 				fadeInAction = fadeAction;	
 			}
 			else {
-				CChangeColorMat fadeAction = mAnimObj.AddComponent<CChangeColorMat>() as CChangeColorMat;
+				CChangeColorMat fadeAction = mAnimObj.AddComponent<CChangeColorMat>();
 				fadeAction.actionWith(GetComponent<GUIText>().material, _EndColor, _duration);
 				fadeInAction = fadeAction;	
 			}
 			
 			// Move, scale and fade run together, and the callback fires only after all three
 			// finish.
-			CSpawnAction spawnAction = mAnimObj.AddComponent<CSpawnAction>() as CSpawnAction;
+			CSpawnAction spawnAction = mAnimObj.AddComponent<CSpawnAction>();
 			spawnAction.actionWithActions(easeMoveAction, easeScaleAction, fadeInAction);
 			
-			CCallFunc callFun = mAnimObj.AddComponent<CCallFunc>() as CCallFunc;
+			CCallFunc callFun = mAnimObj.AddComponent<CCallFunc>();
 			callFun.actionWithCallBack(beginAnimationFinished);
 			
-			CSequence sequenceAction = mAnimObj.AddComponent<CSequence>() as CSequence;
+			CSequence sequenceAction = mAnimObj.AddComponent<CSequence>();
 			sequenceAction.actionWithActions(spawnAction, callFun);
 			sequenceAction.runAction();
 		}

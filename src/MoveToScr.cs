@@ -49,19 +49,19 @@ private bool mbBegin = false;
 	            // after about half a second.
 	            mfCompletion += Time.deltaTime * mfRate;       
 	            Vector2 newPos  = Vector2.Lerp(mvStart, _end, mfCompletion);
-	            Vector3 newPo = new Vector3(newPos.x,newPos.y,_clientObject.transform.position.z);
+	            Vector3 newPosition = new Vector3(newPos.x,newPos.y,_clientObject.transform.position.z);
 	
 	// When start equals end the position is never written during the move, only at the finish.
 	if(mvStart!=_end)
-	      _clientObject.transform.position = newPo;
+	      _clientObject.transform.position = newPosition;
 	     
 	            if (mfCompletion >= 1.0f)
 	            {  	    
 		              // Lerp clamps completion to 1, so the final position is exactly _end even if
 		              // completion overshot.
-		              Vector2 newPos1  = Vector2.Lerp(mvStart, _end, mfCompletion);
-		              Vector3 newPos2 = new Vector3(newPos1.x,newPos1.y,_clientObject.transform.position.z);
-		              _clientObject.transform.position = newPos2;
+		              Vector2 endPos  = Vector2.Lerp(mvStart, _end, mfCompletion);
+		              Vector3 endPosition = new Vector3(endPos.x,endPos.y,_clientObject.transform.position.z);
+		              _clientObject.transform.position = endPosition;
 		              mbBegin=false;
 		              mfCompletion=0;
 		              mfRate=0;   
@@ -71,7 +71,7 @@ private bool mbBegin = false;
 		              {
 		              _manager.hookDownTheHooney();
 		              }else{
-		              _manager.moveBallFruit(newPos2);
+		              _manager.moveBallFruit(endPosition);
 		              }   	            
 	           }
 	}

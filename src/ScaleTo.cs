@@ -45,17 +45,17 @@ private bool mbBegin = false;
 	{     
             // With _time 2, completion reaches 1 after about two seconds of frames.
             mfCompletion += Time.deltaTime * mfRate;       
-            Vector2 newPos = Vector2.Lerp(mvStart, _end, mfCompletion);
-            Vector3 newPo2 = new Vector3(newPos.x,newPos.y,_clientObject.transform.localScale.z);
+            Vector2 newScale = Vector2.Lerp(mvStart, _end, mfCompletion);
+            Vector3 newLocalScale = new Vector3(newScale.x,newScale.y,_clientObject.transform.localScale.z);
 	if(mvStart!=_end)
-              _clientObject.transform.localScale = newPo2;
+              _clientObject.transform.localScale = newLocalScale;
             
             if (mfCompletion >= 1.0f)
             {  	    
 			              // Lerp clamps at 1, so the final scale is exactly _end; z scale is kept.
-			              Vector2 newPos1 = Vector2.Lerp(mvStart, _end, mfCompletion);
-			              Vector3 newPo3 = new Vector3(newPos1.x,newPos1.y,_clientObject.transform.localScale.z);
-			               _clientObject.transform.localScale = newPo3;
+			              Vector2 endScale = Vector2.Lerp(mvStart, _end, mfCompletion);
+			              Vector3 endLocalScale = new Vector3(endScale.x,endScale.y,_clientObject.transform.localScale.z);
+			               _clientObject.transform.localScale = endLocalScale;
 			               mbBegin=false;
 			               mfCompletion=0;
 			               mfRate=0;  

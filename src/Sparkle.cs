@@ -26,7 +26,7 @@ public class Sparkle : MonoBehaviour
 		int lnStartRotation = Random.Range(0, 360);
 
 		//set random scaling
-		float lfRandomScale = Random.Range(_MaxScale/4f, (float)_MaxScale);
+		float lfRandomScale = Random.Range(_MaxScale/4f, _MaxScale);
 
 		//Stop animatios and set defaults;
 		gameObject.transform.localScale = new Vector3(0, 0, 1);
@@ -37,36 +37,36 @@ public class Sparkle : MonoBehaviour
 		mAnimationObj = new GameObject ();
 		mAnimationObj.name = "SparkleAnimation";
 
-		CScaleTo scaleAction = mAnimationObj.AddComponent <CScaleTo>() as CScaleTo;
+		CScaleTo scaleAction = mAnimationObj.AddComponent <CScaleTo>();
 		scaleAction.actionWith(gameObject, new Vector2(lfRandomScale, lfRandomScale), _Duration/4);
 		
-		CRotateFromTo rotateAction = mAnimationObj.AddComponent <CRotateFromTo>() as CRotateFromTo;
+		CRotateFromTo rotateAction = mAnimationObj.AddComponent <CRotateFromTo>();
 		// The y angle of 180 flips the sprite to face the camera; z goes on from the start angle
 		// through a full turn over both steps.
 		rotateAction.actionWith(gameObject, new Vector3(0, 180, lnStartRotation), new Vector3(0, 180, lnStartRotation+180), _Duration/4);
 		
-		CChangeColorMat fadeAction = mAnimationObj.AddComponent <CChangeColorMat>() as CChangeColorMat;
+		CChangeColorMat fadeAction = mAnimationObj.AddComponent <CChangeColorMat>();
 		fadeAction.actionWith(gameObject.GetComponent<Renderer>().material, new Color(1,1,1,1), _Duration/4);
 		
 		
-		CSpawnAction spawnAction = mAnimationObj.AddComponent <CSpawnAction>() as CSpawnAction;
+		CSpawnAction spawnAction = mAnimationObj.AddComponent <CSpawnAction>();
 		spawnAction.actionWithActions(scaleAction, rotateAction, fadeAction);
 		
 		
-		CRotateFromTo rotateToAction = mAnimationObj.AddComponent <CRotateFromTo>() as CRotateFromTo;
+		CRotateFromTo rotateToAction = mAnimationObj.AddComponent <CRotateFromTo>();
 		rotateToAction.actionWith(gameObject, new Vector3(0, 180, lnStartRotation+180), new Vector3(0, 180, lnStartRotation+360), _Duration/4);
 		
-		CChangeColorMat fadeToAction = mAnimationObj.AddComponent <CChangeColorMat>() as CChangeColorMat;
+		CChangeColorMat fadeToAction = mAnimationObj.AddComponent <CChangeColorMat>();
 		fadeToAction.actionWith(gameObject.GetComponent<Renderer>().material, new Color(1,1,1,0), _Duration/4);
 		
-		CSpawnAction spawnToAction = mAnimationObj.AddComponent <CSpawnAction>() as CSpawnAction;
+		CSpawnAction spawnToAction = mAnimationObj.AddComponent <CSpawnAction>();
 		spawnToAction.actionWithActions(rotateToAction, fadeToAction);
 		
 
-		CCallFunc callFun = mAnimationObj.AddComponent <CCallFunc>() as CCallFunc;
+		CCallFunc callFun = mAnimationObj.AddComponent <CCallFunc>();
 		callFun.actionWithCallBack(onAnimationCompleted);
 		
-		CSequence sequenceAction = mAnimationObj.AddComponent <CSequence>() as CSequence;
+		CSequence sequenceAction = mAnimationObj.AddComponent <CSequence>();
 		// The steps run in order; the callback runs only after the fade-out ends.
 		sequenceAction.actionWithActions(spawnAction, spawnToAction, callFun);
 		sequenceAction.runAction();

@@ -47,18 +47,18 @@ private bool mbBegin = false;
             // second.
             mfCompletion += Time.deltaTime * mfRate;       
             Vector2 newPos  = Vector2.Lerp(mvStart, _end, mfCompletion);
-            Vector3 newPo = new Vector3(newPos.x,newPos.y,_clientObject.transform.position.z);
+            Vector3 newPosition = new Vector3(newPos.x,newPos.y,_clientObject.transform.position.z);
 	
 			// The position is not written while start and end are equal.
 			if(mvStart!=_end){
-				_clientObject.transform.position = newPo;
+				_clientObject.transform.position = newPosition;
 			} 
             if (mfCompletion >= 1.0f)
             {  	    
 		              // Lerp clamps at 1, so the piece ends exactly on _end with its z unchanged.
-		              Vector2 newPos1  = Vector2.Lerp(mvStart, _end, mfCompletion);
-		              Vector3 newPos2 = new Vector3(newPos1.x,newPos1.y,_clientObject.transform.position.z);
-		              _clientObject.transform.position = newPos2;
+		              Vector2 endPos  = Vector2.Lerp(mvStart, _end, mfCompletion);
+		              Vector3 endPosition = new Vector3(endPos.x,endPos.y,_clientObject.transform.position.z);
+		              _clientObject.transform.position = endPosition;
 		              mbBegin=false;
 		              mfCompletion=0;
 		              mfRate=0;               

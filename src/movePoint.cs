@@ -27,10 +27,10 @@ public class movePoint : MonoBehaviour
 		transform.position = new Vector3 (transform.position.x, Mathf.Lerp (mfMimnimum, mfMaximum, mfVar), transform.position.z);
 		
 		
-		Color pColor1 = GetComponent<Renderer> ().material.color;
+		Color color = GetComponent<Renderer> ().material.color;
 		// Fade is per frame, not per second, so it takes 50 frames to go from full alpha to zero.
-		pColor1.a = pColor1.a - 0.02f;
-		GetComponent<Renderer> ().material.color = pColor1;
+		color.a = color.a - 0.02f;
+		GetComponent<Renderer> ().material.color = color;
 		
 
 	}

@@ -126,104 +126,104 @@ public class movement : MonoBehaviour {
 			CMoveTo moveTo = mAnimObj.AddComponent<CMoveTo>();
 			moveTo.actionWith(gameObject, new Vector2(_EndPos.x, _EndPos.y), _duration);
 			
-			CAction act1;         
+			CAction easeMoveAction;         
 			switch(_actionType)
 			{
 			case EaseActionType.EaseNormal:
 			{            
 				CEaseNone easeNone = mAnimObj.AddComponent<CEaseNone>();
 				easeNone.actionWithAction(moveTo);
-				act1 = easeNone;
+				easeMoveAction = easeNone;
 				break;
 			}
 			case EaseActionType.EaseCubic:
 			{            
 				CEaseCubic cubicAct = mAnimObj.AddComponent<CEaseCubic>();
 				cubicAct.actionWithAction(moveTo, _easeType);         
-				act1 = cubicAct;
+				easeMoveAction = cubicAct;
 				break;
 			}            
 			case EaseActionType.EaseExponential:
 			{            
 				CEaseExponential exponential = mAnimObj.AddComponent<CEaseExponential>();
 				exponential.actionWithAction(moveTo, _easeType);         
-				act1 = exponential;
+				easeMoveAction = exponential;
 				break;
 			}            
 			case EaseActionType.EaseElastic:
 			{            
 				CEaseElastic elastic = mAnimObj.AddComponent<CEaseElastic>();
 				elastic.actionWithAction(moveTo, _easeType);         
-				act1 = elastic;
+				easeMoveAction = elastic;
 				break;
 			}
 			default:
 			{
 				CEaseNone easeNone = mAnimObj.AddComponent<CEaseNone>();
 				easeNone.actionWithAction(moveTo);
-				act1 = easeNone;
+				easeMoveAction = easeNone;
 				break;
 			}
 			}
 			
 			CScaleTo scaleTo = mAnimObj.AddComponent<CScaleTo>();
 			scaleTo.actionWith(gameObject, new Vector2(_EndScale.x, _EndScale.y), _duration);
-			CAction act2;         
+			CAction easeScaleAction;         
 			switch(_actionType)
 			{
 			case EaseActionType.EaseNormal:
 			{            
 				CEaseNone easeNone = mAnimObj.AddComponent<CEaseNone>();
 				easeNone.actionWithAction(scaleTo);
-				act2 = easeNone;
+				easeScaleAction = easeNone;
 				break;
 			}
 			case EaseActionType.EaseCubic:
 			{            
 				CEaseCubic cubicAct = mAnimObj.AddComponent<CEaseCubic>();
 				cubicAct.actionWithAction(scaleTo, _easeType);         
-				act2 = cubicAct;
+				easeScaleAction = cubicAct;
 				break;
 			}            
 			case EaseActionType.EaseExponential:
 			{            
 				CEaseExponential exponential = mAnimObj.AddComponent<CEaseExponential>();
 				exponential.actionWithAction(scaleTo, _easeType);         
-				act2 = exponential;
+				easeScaleAction = exponential;
 				break;
 			}            
 			case EaseActionType.EaseElastic:
 			{            
 				CEaseElastic elastic = mAnimObj.AddComponent<CEaseElastic>();
 				elastic.actionWithAction(scaleTo, _easeType);         
-				act2 = elastic;
+				easeScaleAction = elastic;
 				break;
 			}
 			default:
 			{
 				CEaseNone easeNone = mAnimObj.AddComponent<CEaseNone>();
 				easeNone.actionWithAction(scaleTo);
-				act2 = easeNone;
+				easeScaleAction = easeNone;
 				break;
 			}
 			}
 			
-			CAction act3;
+			CAction fadeAction;
 			if(GetComponent<GUITexture>()!=null)
 			{
 				CChangeColorGUITexture colorChange = mAnimObj.AddComponent<CChangeColorGUITexture>();
 				colorChange.actionWith(GetComponent<GUITexture>(), _EndColor, _duration);		
-				act3= colorChange;
+				fadeAction= colorChange;
 			}
 			else
 			{
 				CChangeColorMat colorChange = mAnimObj.AddComponent<CChangeColorMat>();
 				colorChange.actionWith(GetComponent<GUIText>().material, _EndColor, _duration);				
-				act3= colorChange;
+				fadeAction= colorChange;
 			}
 			
 			CSpawnAction spawn = mAnimObj.AddComponent<CSpawnAction>();
-			spawn.actionWithActions(act1, act2, act3);
+			spawn.actionWithActions(easeMoveAction, easeScaleAction, fadeAction);
 			
 			CCallFunc callFunc = mAnimObj.AddComponent<CCallFunc>();
 			callFunc.actionWithCallBack(beginAnimationFinished);
