@@ -99,10 +99,10 @@ public class FruitCashShopHandler : GUIItemsManager {
                 Destroy(lifeBar);
                 lifeBar = null;
             }
-			string a = PlayerPrefs.GetString("GuiScreen");
+			string previousScreen = PlayerPrefs.GetString("GuiScreen");
 			PlayerPrefs.SetString("GuiScreen", "CashShop");
             _screenManager.RemoveAllPersistantGameObjects();
-            _screenManager.LoadScreen(a);
+            _screenManager.LoadScreen(previousScreen);
         }
         else if (item.name == "WatchVideoBtn")
         {
@@ -204,10 +204,10 @@ public class FruitCashShopHandler : GUIItemsManager {
                 Destroy(lifeBar);
                 lifeBar = null;
             }
-            string a = PlayerPrefs.GetString("GuiScreen");
+            string previousScreen = PlayerPrefs.GetString("GuiScreen");
             PlayerPrefs.SetString("GuiScreen", "CashShop");
             _screenManager.RemoveAllPersistantGameObjects();
-            _screenManager.LoadScreen(a);
+            _screenManager.LoadScreen(previousScreen);
         }
     }
 	

@@ -61,21 +61,21 @@ public class GamePlayBtnHandler : GUIItemsManager
 	
 	private void onPauseBtnClicked()
 	{
-	    int num = mGuiHandler._iRandBg;
+	    int background = mGuiHandler._iRandBg;
         PlayerPrefs.SetFloat("Time", mfTimeRemain);
         PlayerPrefs.SetInt("TimeAppear", miTimeAppear);
 		mGuiHandler.onGamePlayPauseBtnClicked(); 	
 	 	
 	 	_screenManager.RemoveAllPersistantGameObjects();
-	 	if(num == 0 || num == 1)
+	 	if(background == 0 || background == 1)
 	 	{
 	 		_screenManager.LoadScreen("PausePopUpForest");	
 	 	}
-	 	else if(num == 2)
+	 	else if(background == 2)
 	 	{
 	 		_screenManager.LoadScreen("PausePopUpIce");	
 	 	}
-	 	else if(num == 3)
+	 	else if(background == 3)
 	 	{
 	 		_screenManager.LoadScreen("PausePopUpRock");	
 	 	}

@@ -71,7 +71,7 @@ public class GuiHandler : MonoBehaviour
 
 		this._minuteRemain = PlayerPrefs.GetInt ("MinuteRemainForLife");
 		this._secondRemain = PlayerPrefs.GetInt ("SecondRemainForLife");
-		this.timeCheck = (float)this._secondRemain;	
+		this.timeCheck = this._secondRemain;	
 		this.presscount = PlayerPrefs.GetInt("AdPressCount",0);
 	}
 	
@@ -260,18 +260,18 @@ public class GuiHandler : MonoBehaviour
 		{
 			if ((this._secondRemain) == 0) {
 				this._secondRemain = 60;
-				this.timeCheck = (float)this._secondRemain;
+				this.timeCheck = this._secondRemain;
 				
 				if (this._minuteRemain == 0) {
 					this._secondRemain = 00;
-					this.timeCheck = (float)this._secondRemain;
+					this.timeCheck = this._secondRemain;
 					this._minuteRemain = 05;
 					PlayerPrefs.SetInt ("MinuteRemainForLife", 5);
 					PlayerPrefs.SetInt ("SecondRemainForLife", 00);
 								
 					int life = PlayerPrefs.GetInt ("lifeRemain");
 					if (life < 5) {
-						life = ++life;
+						life++;
 						PlayerPrefs.SetInt ("lifeRemain", life);
 					}
 					
@@ -316,11 +316,11 @@ public class GuiHandler : MonoBehaviour
 			// "VideoAdTime" is written with DateTime.ToString and read back with DateTime.Parse,
 			// both in the current culture.
 			if ((DateTime.Now <= DateTime.Parse (GetVideoAdTime ())) ) {
-				DateTime dt2 = System.DateTime.Parse (GetVideoAdTime ());
+				DateTime adTimeEnd = System.DateTime.Parse (GetVideoAdTime ());
 				// Shows the time left as the negated parts of now minus the deadline, without
 				// padding: 2 h 5 min 9 s left gives "2:5:9".
-				Timer = (-DateTime.Now.Subtract (dt2).Hours) + ":" + (-DateTime.Now.Subtract (dt2).Minutes) + ":"
-					+ (-DateTime.Now.Subtract (dt2).Seconds);
+				Timer = (-DateTime.Now.Subtract (adTimeEnd).Hours) + ":" + (-DateTime.Now.Subtract (adTimeEnd).Minutes) + ":"
+					+ (-DateTime.Now.Subtract (adTimeEnd).Seconds);
 			} else if (DateTime.Now > DateTime.Parse (GetVideoAdTime ()))  {
 				// send notification message
 				ExternalInterfaceHandler.Instance.SendNotification (1, 12L * 60 * 60, "Honey is waiting for you !!", "Get back and claim!!", new Color32 (255, 68, 68, 255), true, false, true, string.Empty, NotificationExecuteMode.Inexact);
@@ -343,15 +343,15 @@ public class GuiHandler : MonoBehaviour
 		return PlayerPrefs.GetString("VideoAdTime");
 	}
 
-	private void SetVideoAdTime(string mtime){
-		PlayerPrefs.SetString("VideoAdTime",mtime);
+	private void SetVideoAdTime(string time){
+		PlayerPrefs.SetString("VideoAdTime",time);
 	}
 	
-	public void ShowVideoAds (string str)
+	public void ShowVideoAds (string requestId)
 	{
 		ExternalInterfaceHandler.Instance.SendRequest (
 			eEXTERNAL_REQ_TYPE.Show_Video_Ads,
-		                                       str,
+		                                       requestId,
 			new ExternalInterfaceHandler.ReceivedCallBack (UpdateReceivedStatus));
 	}
 	

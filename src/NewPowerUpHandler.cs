@@ -27,11 +27,11 @@ public class NewPowerUpHandler : GUIItemsManager
 		Init();
 		mGuiHandler = _screenManager.gameObject.GetComponent<GuiHandler> ();
 		if (this._moneyRemain != null) {
-			GameObject temp = (GameObject)Instantiate (this._moneyRemain);
-			_screenManager.AddPersistantObject (temp);
+			GameObject objMoneyRemain = (GameObject)Instantiate (this._moneyRemain);
+			_screenManager.AddPersistantObject (objMoneyRemain);
 			int moneyRemain = PlayerPrefs.GetInt ("moneyRemain");
 			string moneyRemainStr = "" + moneyRemain;
-			temp.GetComponent<GUIText>().text = moneyRemainStr; 
+			objMoneyRemain.GetComponent<GUIText>().text = moneyRemainStr; 
 		}
 		
 		if (this._lifeBar != null) {

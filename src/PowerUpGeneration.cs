@@ -33,11 +33,11 @@ public GameObject _pumpkin;
     	 GameObject objMultiColor = Instantiate(_objMultiColor)as GameObject;
     	 objMultiColor.name="MultiColor.png";
     	 
-    	 GameObject objSplit4 = Instantiate(_objSlicer)as GameObject;
-    	 objSplit4.name="slicer.png";
+    	 GameObject objSlicer = Instantiate(_objSlicer)as GameObject;
+    	 objSlicer.name="slicer.png";
     	 
-    	 GameObject Pumpkin = Instantiate(_pumpkin)as GameObject;
-     	 Pumpkin.name="pumpkin.png";   
+    	 GameObject objPumpkin = Instantiate(_pumpkin)as GameObject;
+     	 objPumpkin.name="pumpkin.png";   
      	 }
 	}
 }

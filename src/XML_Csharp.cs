@@ -145,32 +145,32 @@ public void Parse(int iLevel)
 					 // column; fewer throws.
 					 if (tag == "fruit")
 					{
-						string txt0 = valueList[0].ToString();
-						string txt1 = valueList[1].ToString();
-						string txt2 = valueList[2].ToString();
-						string txt3 = valueList[3].ToString();
+						string colorId = valueList[0];
+						string fruitId = valueList[1];
+						string rowNo = valueList[2];
+						string colNo = valueList[3];
 					
 						// int.Parse throws if the column value is not a whole number.
-						int checkInt = int.Parse(txt3);
+						int column = int.Parse(colNo);
 						
 						// Only fruits whose column lies inside _iminCol to _imaxCol, both
 						// included, are kept.
-						if(checkInt>=_iminCol && checkInt<=_imaxCol){
+						if(column>=_iminCol && column<=_imaxCol){
 						
 						mfruitManager.
-						_arrColorId.Add(txt0);
+						_arrColorId.Add(colorId);
 						mfruitManager.
-						_arrFruitId.Add(txt1);
-						mfruitManager._arrRowNo.Add(txt2);
-						mfruitManager._arrColNo.Add(txt3);
+						_arrFruitId.Add(fruitId);
+						mfruitManager._arrRowNo.Add(rowNo);
+						mfruitManager._arrColNo.Add(colNo);
 						}
 					}
 					else if (tag == "BallFruit")
                     {
 						string mode = PlayerPrefs.GetString("playMode");
 						 if(mode != "Arcade"){
-                 		 string txt0 = valueList[0].ToString();
-						 _animationHandler._array.Add(txt0);
+                 		 string fruitName = valueList[0];
+						 _animationHandler._array.Add(fruitName);
 						 }
                     }
                  

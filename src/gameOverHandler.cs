@@ -171,8 +171,8 @@ public class gameOverHandler : GUIItemsManager {
 		int moneyrem = miMoneyRewards + PlayerPrefs.GetInt("moneyRemain") ;
 		PlayerPrefs.SetInt("moneyRemain" , moneyrem) ;
 		
-		int LifeRemain = PlayerPrefs.GetInt("lifeRemain") ;
-		PlayerPrefs.SetInt("lifeRemain" , LifeRemain - 1);
+		int lifeRemain = PlayerPrefs.GetInt("lifeRemain") ;
+		PlayerPrefs.SetInt("lifeRemain" , lifeRemain - 1);
 	}
 	
 	IEnumerator setallBtnActive(float time)
@@ -217,17 +217,17 @@ public class gameOverHandler : GUIItemsManager {
 		}
 		if(objCount < 5)
 		{
-			GameObject objn = (GameObject)Instantiate(_moneyRewardAnimation) ;
-			GameObject objx = (GameObject)Instantiate(_xpRewardAnimation) ;
-			mobjArr.Add(objn);
-			mobjArr.Add(objx);
+			GameObject objMoney = (GameObject)Instantiate(_moneyRewardAnimation) ;
+			GameObject objXp = (GameObject)Instantiate(_xpRewardAnimation) ;
+			mobjArr.Add(objMoney);
+			mobjArr.Add(objXp);
 			
 		}else if(objCount == 5)
 		{
-			GameObject objn = (GameObject)Instantiate(_moneyRewardAnimation) ;
-			GameObject objx = (GameObject)Instantiate(_xpRewardAnimation) ;
-			mobjArr.Add(objn);
-			mobjArr.Add(objx);
+			GameObject objMoney = (GameObject)Instantiate(_moneyRewardAnimation) ;
+			GameObject objXp = (GameObject)Instantiate(_xpRewardAnimation) ;
+			mobjArr.Add(objMoney);
+			mobjArr.Add(objXp);
 			UpdateTopBar();
 		}
 	}
@@ -322,7 +322,7 @@ public class gameOverHandler : GUIItemsManager {
 	
 	private void onGameOverShareBtnClicked()
 	{
-		string texturePath = "share,"+iScore.ToString();
+		string shareText = "share,"+iScore.ToString();
 	}
 	
 	private void onSkipBtnClicked()
@@ -336,8 +336,7 @@ public class gameOverHandler : GUIItemsManager {
 		miObjCount = 6;
 		for(int i = 0 ; i < mobjArr.Count ; i ++)
 		{
-			var obj = mobjArr[i];
-			Destroy(obj) ;
+			Destroy(mobjArr[i]) ;
 		}
 		
 		mobjArr.Clear() ;

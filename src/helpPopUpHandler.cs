@@ -18,10 +18,10 @@ public class helpPopUpHandler : GUIItemsManager
       {
          if(item.name == "BackBtn")           
          {
-             string a = PlayerPrefs.GetString("GuiScreen");
+             string previousScreen = PlayerPrefs.GetString("GuiScreen");
              PlayerPrefs.SetString("GuiScreen", "helpPopUp");
              _screenManager.RemoveAllPersistantGameObjects();
-             _screenManager.LoadScreen(a);
+             _screenManager.LoadScreen(previousScreen);
          }
       }
    }
@@ -31,10 +31,10 @@ public class helpPopUpHandler : GUIItemsManager
         if (Input.GetKey(KeyCode.Escape) && deviceback)
         {
             deviceback = false;
-            string a = PlayerPrefs.GetString("GuiScreen");
+            string previousScreen = PlayerPrefs.GetString("GuiScreen");
             PlayerPrefs.SetString("GuiScreen", "helpPopUp");
             _screenManager.RemoveAllPersistantGameObjects();
-            _screenManager.LoadScreen(a);
+            _screenManager.LoadScreen(previousScreen);
         }
     }
 

@@ -99,10 +99,10 @@ public class levelUpHandler : GUIItemsManager
 			
 				int level = PlayerPrefs.GetInt("levelUp");
 			
-				string llevelStr = ""+level;				
+				string levelStr = ""+level;				
 						  				
 						  
-						levelUp.GetComponent<GUIText>().text = llevelStr;
+						levelUp.GetComponent<GUIText>().text = levelStr;
 		}
 		
 		// Coming back from a shop or help screen must not replay the animation, only refresh the
@@ -343,8 +343,7 @@ public class levelUpHandler : GUIItemsManager
 		StopCoroutine("RewardsAnimation");
 		for(int i =0;i<mobjArr.Count;i++)
 		{
-			GameObject gameObj = mobjArr[i];
-			Destroy(gameObj);
+			Destroy(mobjArr[i]);
 		}
 		
 		

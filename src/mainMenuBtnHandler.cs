@@ -56,10 +56,10 @@ public class mainMenuBtnHandler : GUIItemsManager
 			
 				int level = PlayerPrefs.GetInt("levelUp");
 			
-				string llevelStr = ""+level;				
+				string levelStr = ""+level;				
 						  				
 						  
-						levelUpText.GetComponent<GUIText>().text = llevelStr;
+						levelUpText.GetComponent<GUIText>().text = levelStr;
 		}
 		
 		if(_lifeBar!= null)

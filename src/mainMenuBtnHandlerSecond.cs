@@ -148,12 +148,12 @@ public class mainMenuBtnHandlerSecond : GUIItemsManager
         {
             GameObject objLevel = (GameObject)Instantiate(_levelUp);
             _screenManager.AddPersistantObject(objLevel);
-            int temp = PlayerPrefs.GetInt("levelUp");
-            string level = "" + temp;
-            objLevel.GetComponent<GUIText>().text = level;
+            int level = PlayerPrefs.GetInt("levelUp");
+            string levelStr = "" + level;
+            objLevel.GetComponent<GUIText>().text = levelStr;
             // Each level achievement is reported once. The reachLevel flags stop it being sent
             // again on later visits.
-            if (temp == 5)
+            if (level == 5)
             {
                 if (PlayerPrefs.GetInt("reachLevel5") == 0)
                 {
@@ -161,7 +161,7 @@ public class mainMenuBtnHandlerSecond : GUIItemsManager
                     mobjGuiHandler.setAchiveMent("26");
                 }
             }
-            if (temp == 8)
+            if (level == 8)
             {
                 if (PlayerPrefs.GetInt("reachLevel8") == 0)
                 {
@@ -169,7 +169,7 @@ public class mainMenuBtnHandlerSecond : GUIItemsManager
                     mobjGuiHandler.setAchiveMent("27");
                 }
             }
-            if (temp == 15)
+            if (level == 15)
             {
                 if (PlayerPrefs.GetInt("reachLevel15") == 0)
                 {
@@ -375,41 +375,41 @@ public class mainMenuBtnHandlerSecond : GUIItemsManager
         // a time.
         if (PlayerPrefs.HasKey("NextHoneyTime"))
         {
-            // NextHoneyTime holds the moment the next life arrives, not the last one collected.
+            // NextHoneyTime holds the moment the next life arrives.
             // While that moment is still ahead and lives are under 10, only the countdown is
             // shown.
-            if ((DateTime.Now <= GetLastCollectionTime()) && (PlayerPrefs.GetInt("lifeRemain") < 10))
+            if ((DateTime.Now <= GetNextHoneyTime()) && (PlayerPrefs.GetInt("lifeRemain") < 10))
             {
-                DateTime BonusTime = GetLastCollectionTime();
-                TimeSpan dateDifference = DateTime.Now.Subtract(BonusTime);
+                DateTime bonusTime = GetNextHoneyTime();
+                TimeSpan dateDifference = DateTime.Now.Subtract(bonusTime);
                 // The difference is now minus the target, so it is negative and its parts are
                 // negated for display. For example, with 3 min 20 s left, Minutes is -3 and
                 // Seconds is -20, which shows as "3:20". Seconds are not zero-padded, and the
                 // hours part is ignored because the gap is at most 15 minutes.
-                int TotalMinutesWillGo = dateDifference.Minutes;
-                int Totalsecondswillgo = dateDifference.Seconds;
+                int minutes = dateDifference.Minutes;
+                int seconds = dateDifference.Seconds;
 
-                int DaysLeft = -TotalMinutesWillGo;
-                int Hours = -Totalsecondswillgo;
+                int minutesLeft = -minutes;
+                int secondsLeft = -seconds;
 
-                Timer = "" + DaysLeft + ":" + Hours;
+                Timer = "" + minutesLeft + ":" + secondsLeft;
                 nexthoneytime.text = Timer;
             }
 
-            else if (DateTime.Now > GetLastCollectionTime())
+            else if (DateTime.Now > GetNextHoneyTime())
             {
                 // Once the target has passed, the next one is set 15 minutes from now and one life
                 // is added. Each expiry adds at most one life, however long ago it fell due.
                 dtBonusTime = DateTime.Now.AddMinutes(15);
-                SetLastCollectionTime(dtBonusTime);
-                int tempLife = PlayerPrefs.GetInt("lifeRemain");
+                SetNextHoneyTime(dtBonusTime);
+                int life = PlayerPrefs.GetInt("lifeRemain");
                 // Lives are capped at 10 here. At 10 or more the counter is left as it is and the
                 // timer shows 00:00.
-                if (tempLife < 10)
+                if (life < 10)
                 {
-                    PlayerPrefs.SetInt("lifeRemain", ++tempLife);
+                    PlayerPrefs.SetInt("lifeRemain", ++life);
                 }
-                _objLifeRemain.GetComponent<GUIText>().text = "" + tempLife;
+                _objLifeRemain.GetComponent<GUIText>().text = "" + life;
 
                 if (PlayerPrefs.GetInt("lifeRemain") >= 10)
                 {
@@ -439,10 +439,10 @@ public class mainMenuBtnHandlerSecond : GUIItemsManager
                     // unchanged.
                     return;
                 }
-                string temp = objButton.tag;
+                string buttonTag = objButton.tag;
                 if (objButton.GetComponent<GUITexture>().HitTest(Input.mousePosition, Camera.main))
                 {
-                    if (temp == "1" || temp == "2" || temp == "3" || temp == "4" || temp == "5")
+                    if (buttonTag == "1" || buttonTag == "2" || buttonTag == "3" || buttonTag == "4" || buttonTag == "5")
                     {
 
                         bReset = true;
@@ -475,14 +475,14 @@ public class mainMenuBtnHandlerSecond : GUIItemsManager
     }
 
 
-    public void SetLastCollectionTime(DateTime isTime)
+    public void SetNextHoneyTime(DateTime nextTime)
     {
-        // The date is written with the current culture's default format. GetLastCollectionTime
+        // The date is written with the current culture's default format. GetNextHoneyTime
         // parses it back with the same culture, so the two must stay matched.
-        PlayerPrefs.SetString("NextHoneyTime", string.Empty + isTime);
+        PlayerPrefs.SetString("NextHoneyTime", string.Empty + nextTime);
     }
 
-    public DateTime GetLastCollectionTime()
+    public DateTime GetNextHoneyTime()
     {
         // DateTime.Parse throws on a missing or malformed value. Update only calls this after
         // checking HasKey.
@@ -493,39 +493,39 @@ public class mainMenuBtnHandlerSecond : GUIItemsManager
     /// Chosen power-ups are matched by name. This is why createSelectedPowerUp copies the prefab
     /// name onto the clone, dropping Unity's "(Clone)" suffix.
     /// </summary>
-    private bool isPowerUpAlreadyGenerated(string obj)
+    private bool isPowerUpAlreadyGenerated(string powerName)
     {
         if (mobjPower1)
         {
-            if (obj == mobjPower1.name)
+            if (powerName == mobjPower1.name)
             {
                 return true;
             }
         }
         if (mobjPower2)
         {
-            if (obj == mobjPower2.name)
+            if (powerName == mobjPower2.name)
             {
                 return true;
             }
         }
         if (mobjPower3)
         {
-            if (obj == mobjPower3.name)
+            if (powerName == mobjPower3.name)
             {
                 return true;
             }
         }
         if (mobjPower4)
         {
-            if (obj == mobjPower4.name)
+            if (powerName == mobjPower4.name)
             {
                 return true;
             }
         }
         if (mobjPower5)
         {
-            if (obj == mobjPower5.name)
+            if (powerName == mobjPower5.name)
             {
                 return true;
             }
@@ -1022,21 +1022,21 @@ public class mainMenuBtnHandlerSecond : GUIItemsManager
     /// </summary>
     public void setLifeTimer(int minute, int second)
     {
-        string temp1 = "" + minute + ":";
-        string temp2 = "" + second;
+        string minuteText = "" + minute + ":";
+        string secondText = "" + second;
 
         if (minute < 10)
         {
-            temp1 = "0" + minute + ":";
+            minuteText = "0" + minute + ":";
         }
 
         if (second < 10)
         {
-            temp2 = "0" + second;
+            secondText = "0" + second;
         }
 
-        mobjMinute.GetComponent<GUIText>().text = temp1;
-        mobjSecond.GetComponent<GUIText>().text = temp2;
+        mobjMinute.GetComponent<GUIText>().text = minuteText;
+        mobjSecond.GetComponent<GUIText>().text = secondText;
     }
     /// <summary>
     /// The first use of each power-up is reported once, keyed by its slot tag.
@@ -1076,8 +1076,8 @@ public class mainMenuBtnHandlerSecond : GUIItemsManager
     {
         if (meState == eGUI_ITEMS_MANAGER_STATE.Settled)
         {
-            GameObject lifeBarMenu = transform.FindChild("lifeBarMenu").FindChild("life").gameObject;
-            lifeBarMenu.SetActive(false);
+            GameObject lifeIcon = transform.FindChild("lifeBarMenu").FindChild("life").gameObject;
+            lifeIcon.SetActive(false);
 
             if (item.name == "btnPlaySecond")
             {
@@ -1228,7 +1228,7 @@ public class mainMenuBtnHandlerSecond : GUIItemsManager
                 ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.RateApplication, string.Empty, OnRateComplete);
             }
             // The life icon is shown again when the press keeps this screen open.
-            lifeBarMenu.SetActive(meState == eGUI_ITEMS_MANAGER_STATE.Settled);
+            lifeIcon.SetActive(meState == eGUI_ITEMS_MANAGER_STATE.Settled);
         }
 		
     }
@@ -1243,10 +1243,10 @@ public class mainMenuBtnHandlerSecond : GUIItemsManager
             // A value of 2 marks the rating as done.
             PlayerPrefs.SetInt("RateAppDone", 2);
 
-            int tempLife = PlayerPrefs.GetInt("lifeRemain");
-            tempLife = tempLife + 10;
-            PlayerPrefs.SetInt("lifeRemain", tempLife);
-            _objLifeRemain.GetComponent<GUIText>().text = "" + tempLife;
+            int life = PlayerPrefs.GetInt("lifeRemain");
+            life = life + 10;
+            PlayerPrefs.SetInt("lifeRemain", life);
+            _objLifeRemain.GetComponent<GUIText>().text = "" + life;
 
             if (GameObject.Find("btnRateApp") != null)
             {
